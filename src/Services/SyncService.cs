@@ -1,0 +1,494 @@
+using lanvaNix.Interfaces;
+using lanvaNix.Models;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Threading.Tasks;
+
+namespace lanvaNix.Services
+{
+    public class SyncService : ISyncService
+    {
+        HttpClient httpClient; 
+        /// <summary>
+        /// Static, so every SyncService instance shares the value, and the last constructed
+        /// instance decides the company id for all of them.
+        /// </summary>
+        private static string EmpresaId = string.Empty;
+        /// <summary>
+        /// Builds a single HttpClient per instance that every call reuses. Each request asks for
+        /// JSON through the Accept header.
+        /// </summary>
+        public SyncService(IAppInfo appInfo)
+        {
+            EmpresaId = appInfo.EmpresaID;
+
+            httpClient = new HttpClient();
+            httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+        }
+
+        /// <summary>
+        /// Fetches the raw JSON of seven catalog endpoints one after another and keys each body by
+        /// entity name. The first failing request throws and drops everything fetched before it.
+        /// The keys are fixed, so Add never meets a duplicate.
+        /// </summary>
+        public async Task<Dictionary<string,string>> GetJsonDataAsync()
+        {
+            var result = new Dictionary<string, string>();
+
+            var reqUrl = $"https://backend.example/api/empresa/{EmpresaId}?code=EMPRESA_FUNCTION_KEY";
+            var json = await httpClient.GetStringAsync(reqUrl);
+            result.Add("Empresa", json);
+
+            reqUrl = $"https://backend.example/api/sucursales/{EmpresaId}?code=SUCURSALES_FUNCTION_KEY";
+            json = await httpClient.GetStringAsync(reqUrl);
+            result.Add("Sucursal", json);
+
+            reqUrl = $"https://backend.example/api/banners/{EmpresaId}?code=BANNERS_FUNCTION_KEY";
+            json = await httpClient.GetStringAsync(reqUrl);
+            result.Add("Banner", json);
+
+            reqUrl = $"https://backend.example/api/noticias/{EmpresaId}?code=NOTICIAS_FUNCTION_KEY";
+            json = await httpClient.GetStringAsync(reqUrl);
+            result.Add("Noticia", json);
+
+            reqUrl = $"https://backend.example/api/preguntas/{EmpresaId}?code=PREGUNTAS_FUNCTION_KEY";
+            json = await httpClient.GetStringAsync(reqUrl);
+            result.Add("Pregunta", json);
+
+            reqUrl = $"https://backend.example/api/servicios/{EmpresaId}?code=SERVICIOS_FUNCTION_KEY";
+            json = await httpClient.GetStringAsync(reqUrl);
+            result.Add("Servicio", json);
+
+            reqUrl = $"https://backend.example/api/productos/{EmpresaId}?code=PRODUCTOS_FUNCTION_KEY";
+            json = await httpClient.GetStringAsync(reqUrl);
+            result.Add("Producto", json);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Returns whatever JsonConvert yields, which is null when the body is the JSON literal
+        /// null.
+        /// </summary>
+        public async Task<EmpresaDTO> GetEmpresaAsync()
+        {
+            var reqUrl = $"https://backend.example/api/empresa/{EmpresaId}?code=EMPRESA_FUNCTION_KEY";
+
+            string json = await httpClient.GetStringAsync(reqUrl);
+
+            var result = JsonConvert.DeserializeObject<EmpresaDTO>(json);
+            return result;
+        }
+
+        public async Task<IEnumerable<SucursalDTO>> GetSucursalesAsync()
+        {
+            var reqUrl = $"https://backend.example/api/sucursales/{EmpresaId}?code=SUCURSALES_FUNCTION_KEY";
+
+            string json = await httpClient.GetStringAsync(reqUrl);
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<SucursalDTO>>(json);
+            return result;
+        }
+
+        public async Task<IEnumerable<BannerDTO>> GetBannersAsync()
+        {
+            var reqUrl = $"https://backend.example/api/banners/{EmpresaId}?code=BANNERS_FUNCTION_KEY";
+
+            string json = await httpClient.GetStringAsync(reqUrl);
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<BannerDTO>>(json);
+            return result;
+        }
+
+        public async Task<IEnumerable<NoticiaDTO>> GetNoticiasAsync()
+        {
+            var reqUrl = $"https://backend.example/api/noticias/{EmpresaId}?code=NOTICIAS_FUNCTION_KEY";
+
+            string json = await httpClient.GetStringAsync(reqUrl);
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<NoticiaDTO>>(json);
+            return result;
+        }
+
+        public async Task<IEnumerable<PreguntaDTO>> GetPreguntasAsync()
+        {
+            var reqUrl = $"https://backend.example/api/preguntas/{EmpresaId}?code=PREGUNTAS_FUNCTION_KEY";
+
+            string json = await httpClient.GetStringAsync(reqUrl);
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<PreguntaDTO>>(json);
+            return result;
+        }
+
+        /// <summary>
+        /// Posts the company id, account and password and returns the session data. A non-success
+        /// status is rethrown as HttpRequestException carrying only the reason phrase.
+        /// </summary>
+        public async Task<LoginResult> GetSessionAsync(string cuenta, string clave)
+        {
+            var reqUrl = $"https://backend.example/api/session?code=SESSION_FUNCTION_KEY";
+
+            var loginModel = new LoginModel
+            {
+                EmpresaId = EmpresaId,
+                UserAccount = cuenta,
+                Password = clave
+            };
+
+            // StringContent without an encoding or media type is sent as text/plain in UTF-8, not
+            // application/json. The server must accept that.
+            var content = new StringContent(JsonConvert.SerializeObject(loginModel));
+
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<LoginResult>(json);
+            return result;
+        }
+
+        /// <summary>
+        /// Every session-scoped call below follows the same pattern: it posts EmpresaId and
+        /// SessionId, throws on a non-success status, and deserializes the body.
+        /// </summary>
+        public async Task<IEnumerable<RecepcionDto>> GetRecepcionesAsync(string sessionId)
+        {
+            var recModel = new RecepcionesModel
+            {
+                EmpresaId = EmpresaId,
+                SessionId = sessionId
+            };
+
+            var reqUrl = $"https://backend.example/api/recepciones?code=RECEPCIONES_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(recModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
+            return result;
+        }
+
+        /// <summary>
+        /// A null sessionId is sent as an empty string, so the rate estimate can run without
+        /// signing in.
+        /// </summary>
+        public async Task<IEnumerable<TarifaDTO>> CalculaTarifa(string sessionId, double libras, double valorFOB, string producto)
+        {
+            var calculadoraModel = new CalculadoraModel
+            {
+                EmpresaId = EmpresaId,
+                SessionId = sessionId ?? string.Empty,
+                Libras = libras,
+                ValorFOB = valorFOB
+            };
+
+            // An empty or null product leaves Producto null, and it is serialized as null rather
+            // than as an empty string.
+            if (!string.IsNullOrEmpty(producto))
+            {
+                calculadoraModel.Producto = producto;
+            };
+
+            var reqUrl = $"https://backend.example/api/calculadora?code=CALCULADORA_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(calculadoraModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<TarifaDTO>>(json);
+            return result;
+        }
+
+        /// <summary>
+        /// Desde and Hasta are serialized in Json.NET's default ISO 8601 form, with any offset
+        /// their Kind implies.
+        /// </summary>
+        public async Task<IEnumerable<RecepcionDto>> GetHistoriaAsync(string sessionId, DateTime desde, DateTime hasta)
+        {
+            var recModel = new HistoriaModel
+            {
+                EmpresaId = EmpresaId,
+                SessionId = sessionId,
+                Desde = desde,
+                Hasta = hasta
+            };
+
+            var reqUrl = $"https://backend.example/api/historia?code=HISTORIA_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(recModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
+            return result;
+        }
+
+        public async Task<IEnumerable<PreAlertaDto>> GetPrealertasAsync(string sessionId)
+        {
+            var recModel = new RecepcionesModel
+            {
+                EmpresaId = EmpresaId,
+                SessionId = sessionId
+            };
+
+            var reqUrl = $"https://backend.example/api/prealertas?code=PREALERTAS_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(recModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<PreAlertaDto>>(json);
+            return result;
+        }
+
+        /// <summary>
+        /// A success status is not enough here. The body must also be empty or the JSON empty
+        /// string "" to count as accepted. Any other text is treated as the server's error message
+        /// and thrown.
+        /// </summary>
+        public async Task SendPreAlerta(PreAlertaModel preAlertaModel)
+        {
+            var reqUrl = $"https://backend.example/api/prealerta?code=PREALERTA_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(preAlertaModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+            var msg = await response.Content.ReadAsStringAsync();
+            // "\"\"" is the serialized empty string, which is how an empty message arrives as
+            // JSON.
+            if (!string.IsNullOrEmpty(msg) && msg != "\"\"")
+            {
+                throw new Exception(msg);
+            }
+        }
+
+        public async Task SendPostAlerta(PostAlertaModel postAlertaModel)
+        {
+            var reqUrl = $"https://backend.example/api/postalerta?code=POSTALERTA_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(postAlertaModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var msg = await response.Content.ReadAsStringAsync();
+            if (!string.IsNullOrEmpty(msg) && msg != "\"\"")
+            {
+                throw new Exception(msg);
+            }
+        }
+
+        /// <summary>
+        /// Only the status code is checked. The response body is ignored.
+        /// </summary>
+        public async Task NotificarRetiro(NotificarRetiroModel notificarRetiroModel)
+        {
+            var reqUrl = $"https://backend.example/api/notificarretiro?code=NOTIFICARRETIRO_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(notificarRetiroModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+        }
+
+        public async Task UpdateProfilePhoto(UpdateProfileModel updateProfileModel)
+        {
+            var reqUrl = $"https://backend.example/api/updateprofilephoto?code=UPDATEPROFILEPHOTO_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(updateProfileModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+        }
+
+        public async Task<IEnumerable<EstadoDto>> GetEstadoAsync(string sessionId)
+        {
+            var recModel = new RecepcionesModel
+            {
+                EmpresaId = EmpresaId,
+                SessionId = sessionId
+            };
+
+            var reqUrl = $"https://backend.example/api/estado?code=ESTADO_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(recModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<EstadoDto>>(json);
+            return result;
+        }
+
+        public async Task<IEnumerable<DireccionRegistradaDto>> GetDireccionesRegistradasAsync(string sessionId)
+        {
+            var recModel = new RecepcionesModel
+            {
+                EmpresaId = EmpresaId,
+                SessionId = sessionId
+            };
+
+            var reqUrl = $"https://backend.example/api/direccionesregistradas?code=DIRECCIONESREGISTRADAS_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(recModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<DireccionRegistradaDto>>(json);
+            return result;
+        }
+
+        public async Task<IEnumerable<TarjetaRegistradaDto>> GetTarjetasRegistradasAsync(string sessionId)
+        {
+            var recModel = new RecepcionesModel
+            {
+                EmpresaId = EmpresaId,
+                SessionId = sessionId
+            };
+
+            var reqUrl = $"https://backend.example/api/tarjetasregistradas?code=TARJETASREGISTRADAS_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(recModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<IEnumerable<TarjetaRegistradaDto>>(json);
+            return result;
+        }
+
+        public async Task<UrlResultDto> GetUrlAgregarTarjetaAsync(string sessionId)
+        {
+            var recModel = new RecepcionesModel
+            {
+                EmpresaId = EmpresaId,
+                SessionId = sessionId
+            };
+
+            var reqUrl = $"https://backend.example/api/urlagregartarjeta?code=URLAGREGARTARJETA_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(recModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<UrlResultDto>(json);
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the URL that the server builds for the online payment of the given parcels.
+        /// </summary>
+        public async Task<UrlResultDto> GetUrlPagoEnLineaAsync(PagoEnLineaModel pagoEnLineaModel)
+        {
+            var reqUrl = $"https://backend.example/api/urlpagoenlinea?code=URLPAGOENLINEA_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(pagoEnLineaModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+
+            var json = await response.Content.ReadAsStringAsync();
+
+            var result = JsonConvert.DeserializeObject<UrlResultDto>(json);
+            return result;
+        }
+
+        public async Task SolicitarDomicilio(SolicitarDomicilioModel solicitarDomicilioModel)
+        {
+            var reqUrl = $"https://backend.example/api/solicitardomicilio?code=SOLICITARDOMICILIO_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(solicitarDomicilioModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+        }
+
+        public async Task RememberPassword(UserModel userModel)
+        {
+            var reqUrl = $"https://backend.example/api/rememberpassword?code=REMEMBERPASSWORD_FUNCTION_KEY";
+            var content = new StringContent(JsonConvert.SerializeObject(userModel));
+            var response = await httpClient.PostAsync(reqUrl, content);
+
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(response.ReasonPhrase);
+            }
+        }
+        
+        /// <summary>
+        /// Calls the company's own web service rather than the backend. The caller's Empresa
+        /// supplies the base URL and token, and the invoice is returned as the raw response string.
+        /// </summary>
+        public async Task<string> GetFacturaPdfASync(Empresa empresa, string sessionId, string numeroFactura)
+        {
+            var baseUrl = empresa.WebServiceURL;
+            // The values are interpolated without URL encoding, so reserved characters in them
+            // change the query.
+            var url = $"{baseUrl}/FacturaPDF?TokenID={empresa.TokenID}&idsesion={sessionId}&NUmero={numeroFactura}";
+
+            var result = await httpClient.GetStringAsync(url);
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace lanvaNix.Themes.Fenrorix {
+	using Xamarin.Forms;
+	using Xamarin.Forms.PlatformConfiguration;
+	using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+	using Xamarin.Forms.Xaml;
+
+	[XamlFilePath("Themes/Fenrorix/DarkTheme.xaml")]
+	public partial class DarkTheme : ResourceDictionary {
+		/// <summary>
+		/// Same key set as the TorriRen themes; InitializeComponent loads the colours from the XAML.
+		/// </summary>
+		public DarkTheme() { this.InitializeComponent(); }
+	}
+}

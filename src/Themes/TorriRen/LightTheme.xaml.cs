@@ -1,0 +1,14 @@
+namespace lanvaNix.Themes.TorriRen {
+	using Xamarin.Forms;
+	using Xamarin.Forms.PlatformConfiguration;
+	using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+	using Xamarin.Forms.Xaml;
+
+	[XamlFilePath("Themes/TorriRen/LightTheme.xaml")]
+	public partial class LightTheme : ResourceDictionary {
+		/// <summary>
+		/// Defines the same keys as DarkTheme, filled in here by InitializeComponent from the XAML.
+		/// </summary>
+		public LightTheme() { this.InitializeComponent(); }
+	}
+}

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace lanvaNix.Views
+{
+	public partial class MainPage : ContentPage
+	{
+	}
+}

@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace lanvaNix.Views
+{
+    [DesignTimeVisible(false)]
+    public partial class MainPage : ContentPage
+    {
+        public MainPage()
+        {
+            // Builds the XAML layout; named elements stay null until this runs.
+            this.InitializeComponent();
+        }
+    }
+}

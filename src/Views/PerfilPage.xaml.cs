@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Plugin.Media;
+using Plugin.Media.Abstractions;
+
+namespace lanvaNix.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class PerfilPage : ContentPage
+	{
+		public PerfilPage ()
+		{
+			InitializeComponent ();
+		}
+    }
+}

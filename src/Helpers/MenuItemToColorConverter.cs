@@ -1,4 +1,3 @@
-using MenuItem = lanvaNix.Models.MenuItem;
 using System;
 using System.Globalization;
 using Xamarin.Forms;
@@ -21,9 +20,9 @@ namespace lanvaNix.Helpers
         {
             try
             {
-                // Needs the whole MenuItem rather than its IsSelected flag; a null value or any
-                // other type throws and is caught below.
-                bool selected = ((MenuItem)value).IsSelected;
+                // The templates bind IsSelected, so the value is the item's flag; a null value or
+                // any other type throws and is caught below.
+                bool selected = (bool)value;
                 if (selected)
                 {
                     // Same highlight colour BadgeToColorConverter uses for nonzero counts, so both
@@ -39,7 +38,7 @@ namespace lanvaNix.Helpers
             {
                 //shouldn't happen
             }
-            // Reached only when value is not a MenuItem, leaving the item transparent.
+            // Reached only when value is not a bool, leaving the item transparent.
             return Color.Transparent;
         }
 

@@ -71,6 +71,33 @@ namespace lanvaNix.Helpers
         }
 
         /// <summary>
+        /// Base of the courier web service URLs (SyncService).
+        /// </summary>
+        public static string BackendUrl
+        {
+            get => Preferences.Get(nameof(BackendUrl), "https://backend.example/api");
+            set => Preferences.Set(nameof(BackendUrl), value);
+        }
+
+        /// <summary>
+        /// Base of the beta web service URLs (BetaSyncService).
+        /// </summary>
+        public static string BetaBackendUrl
+        {
+            get => Preferences.Get(nameof(BetaBackendUrl), "https://api-beta.example/api");
+            set => Preferences.Set(nameof(BetaBackendUrl), value);
+        }
+
+        /// <summary>
+        /// Connection string of the blob storage that keeps invoices and profile photos.
+        /// </summary>
+        public static string BlobConnectionString
+        {
+            get => Preferences.Get(nameof(BlobConnectionString), "DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net");
+            set => Preferences.Set(nameof(BlobConnectionString), value);
+        }
+
+        /// <summary>
         /// The threshold is 13.0, or 10.0 on Android, or 10.0.17763.1 on UWP. For example, Android
         /// 9.0 returns false.
         /// </summary>

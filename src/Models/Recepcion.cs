@@ -4,7 +4,6 @@ using Realms;
 using Newtonsoft.Json;
 using Syncfusion.Data;
 using System.Globalization;
-using Syncfusion.Data.Extensions;
 
 namespace lanvaNix.Models
 {

@@ -38,31 +38,31 @@ namespace lanvaNix.Services
         {
             var result = new Dictionary<string, string>();
 
-            var reqUrl = $"https://backend.example/api/empresa/{EmpresaId}?code=EMPRESA_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/empresa/{EmpresaId}?code=EMPRESA_FUNCTION_KEY";
             var json = await httpClient.GetStringAsync(reqUrl);
             result.Add("Empresa", json);
 
-            reqUrl = $"https://backend.example/api/sucursales/{EmpresaId}?code=SUCURSALES_FUNCTION_KEY";
+            reqUrl = $"{Helpers.Settings.BackendUrl}/sucursales/{EmpresaId}?code=SUCURSALES_FUNCTION_KEY";
             json = await httpClient.GetStringAsync(reqUrl);
             result.Add("Sucursal", json);
 
-            reqUrl = $"https://backend.example/api/banners/{EmpresaId}?code=BANNERS_FUNCTION_KEY";
+            reqUrl = $"{Helpers.Settings.BackendUrl}/banners/{EmpresaId}?code=BANNERS_FUNCTION_KEY";
             json = await httpClient.GetStringAsync(reqUrl);
             result.Add("Banner", json);
 
-            reqUrl = $"https://backend.example/api/noticias/{EmpresaId}?code=NOTICIAS_FUNCTION_KEY";
+            reqUrl = $"{Helpers.Settings.BackendUrl}/noticias/{EmpresaId}?code=NOTICIAS_FUNCTION_KEY";
             json = await httpClient.GetStringAsync(reqUrl);
             result.Add("Noticia", json);
 
-            reqUrl = $"https://backend.example/api/preguntas/{EmpresaId}?code=PREGUNTAS_FUNCTION_KEY";
+            reqUrl = $"{Helpers.Settings.BackendUrl}/preguntas/{EmpresaId}?code=PREGUNTAS_FUNCTION_KEY";
             json = await httpClient.GetStringAsync(reqUrl);
             result.Add("Pregunta", json);
 
-            reqUrl = $"https://backend.example/api/servicios/{EmpresaId}?code=SERVICIOS_FUNCTION_KEY";
+            reqUrl = $"{Helpers.Settings.BackendUrl}/servicios/{EmpresaId}?code=SERVICIOS_FUNCTION_KEY";
             json = await httpClient.GetStringAsync(reqUrl);
             result.Add("Servicio", json);
 
-            reqUrl = $"https://backend.example/api/productos/{EmpresaId}?code=PRODUCTOS_FUNCTION_KEY";
+            reqUrl = $"{Helpers.Settings.BackendUrl}/productos/{EmpresaId}?code=PRODUCTOS_FUNCTION_KEY";
             json = await httpClient.GetStringAsync(reqUrl);
             result.Add("Producto", json);
 
@@ -75,7 +75,7 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task<EmpresaDTO> GetEmpresaAsync()
         {
-            var reqUrl = $"https://backend.example/api/empresa/{EmpresaId}?code=EMPRESA_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/empresa/{EmpresaId}?code=EMPRESA_FUNCTION_KEY";
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
@@ -85,7 +85,7 @@ namespace lanvaNix.Services
 
         public async Task<IEnumerable<SucursalDTO>> GetSucursalesAsync()
         {
-            var reqUrl = $"https://backend.example/api/sucursales/{EmpresaId}?code=SUCURSALES_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/sucursales/{EmpresaId}?code=SUCURSALES_FUNCTION_KEY";
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
@@ -95,7 +95,7 @@ namespace lanvaNix.Services
 
         public async Task<IEnumerable<BannerDTO>> GetBannersAsync()
         {
-            var reqUrl = $"https://backend.example/api/banners/{EmpresaId}?code=BANNERS_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/banners/{EmpresaId}?code=BANNERS_FUNCTION_KEY";
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
@@ -105,7 +105,7 @@ namespace lanvaNix.Services
 
         public async Task<IEnumerable<NoticiaDTO>> GetNoticiasAsync()
         {
-            var reqUrl = $"https://backend.example/api/noticias/{EmpresaId}?code=NOTICIAS_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/noticias/{EmpresaId}?code=NOTICIAS_FUNCTION_KEY";
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
@@ -115,7 +115,7 @@ namespace lanvaNix.Services
 
         public async Task<IEnumerable<PreguntaDTO>> GetPreguntasAsync()
         {
-            var reqUrl = $"https://backend.example/api/preguntas/{EmpresaId}?code=PREGUNTAS_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/preguntas/{EmpresaId}?code=PREGUNTAS_FUNCTION_KEY";
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
@@ -129,7 +129,7 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task<LoginResult> GetSessionAsync(string cuenta, string clave)
         {
-            var reqUrl = $"https://backend.example/api/session?code=SESSION_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/session?code=SESSION_FUNCTION_KEY";
 
             var loginModel = new LoginModel
             {
@@ -167,7 +167,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"https://backend.example/api/recepciones?code=RECEPCIONES_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/recepciones?code=RECEPCIONES_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -203,7 +203,7 @@ namespace lanvaNix.Services
                 calculadoraModel.Producto = producto;
             };
 
-            var reqUrl = $"https://backend.example/api/calculadora?code=CALCULADORA_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/calculadora?code=CALCULADORA_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(calculadoraModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -232,7 +232,7 @@ namespace lanvaNix.Services
                 Hasta = hasta
             };
 
-            var reqUrl = $"https://backend.example/api/historia?code=HISTORIA_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/historia?code=HISTORIA_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -255,7 +255,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"https://backend.example/api/prealertas?code=PREALERTAS_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/prealertas?code=PREALERTAS_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -277,7 +277,7 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task SendPreAlerta(PreAlertaModel preAlertaModel)
         {
-            var reqUrl = $"https://backend.example/api/prealerta?code=PREALERTA_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/prealerta?code=PREALERTA_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(preAlertaModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -296,7 +296,7 @@ namespace lanvaNix.Services
 
         public async Task SendPostAlerta(PostAlertaModel postAlertaModel)
         {
-            var reqUrl = $"https://backend.example/api/postalerta?code=POSTALERTA_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/postalerta?code=POSTALERTA_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(postAlertaModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -317,7 +317,7 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task NotificarRetiro(NotificarRetiroModel notificarRetiroModel)
         {
-            var reqUrl = $"https://backend.example/api/notificarretiro?code=NOTIFICARRETIRO_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/notificarretiro?code=NOTIFICARRETIRO_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(notificarRetiroModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -329,7 +329,7 @@ namespace lanvaNix.Services
 
         public async Task UpdateProfilePhoto(UpdateProfileModel updateProfileModel)
         {
-            var reqUrl = $"https://backend.example/api/updateprofilephoto?code=UPDATEPROFILEPHOTO_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/updateprofilephoto?code=UPDATEPROFILEPHOTO_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(updateProfileModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -347,7 +347,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"https://backend.example/api/estado?code=ESTADO_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/estado?code=ESTADO_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -370,7 +370,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"https://backend.example/api/direccionesregistradas?code=DIRECCIONESREGISTRADAS_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/direccionesregistradas?code=DIRECCIONESREGISTRADAS_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -393,7 +393,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"https://backend.example/api/tarjetasregistradas?code=TARJETASREGISTRADAS_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/tarjetasregistradas?code=TARJETASREGISTRADAS_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -416,7 +416,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"https://backend.example/api/urlagregartarjeta?code=URLAGREGARTARJETA_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/urlagregartarjeta?code=URLAGREGARTARJETA_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -436,7 +436,7 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task<UrlResultDto> GetUrlPagoEnLineaAsync(PagoEnLineaModel pagoEnLineaModel)
         {
-            var reqUrl = $"https://backend.example/api/urlpagoenlinea?code=URLPAGOENLINEA_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/urlpagoenlinea?code=URLPAGOENLINEA_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(pagoEnLineaModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -453,7 +453,7 @@ namespace lanvaNix.Services
 
         public async Task SolicitarDomicilio(SolicitarDomicilioModel solicitarDomicilioModel)
         {
-            var reqUrl = $"https://backend.example/api/solicitardomicilio?code=SOLICITARDOMICILIO_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/solicitardomicilio?code=SOLICITARDOMICILIO_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(solicitarDomicilioModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 
@@ -465,7 +465,7 @@ namespace lanvaNix.Services
 
         public async Task RememberPassword(UserModel userModel)
         {
-            var reqUrl = $"https://backend.example/api/rememberpassword?code=REMEMBERPASSWORD_FUNCTION_KEY";
+            var reqUrl = $"{Helpers.Settings.BackendUrl}/rememberpassword?code=REMEMBERPASSWORD_FUNCTION_KEY";
             var content = new StringContent(JsonConvert.SerializeObject(userModel));
             var response = await httpClient.PostAsync(reqUrl, content);
 

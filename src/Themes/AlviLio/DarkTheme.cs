@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace lanvaNix.Themes.AlviLio {
-	[XamlFilePath ("Themes/AlviLio/DarkTheme.xaml")]
 	public partial class DarkTheme : ResourceDictionary {
 		public  DarkTheme ()
 		{

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace lanvaNix.Themes.AlviLio {
-	[XamlFilePath ("Themes/AlviLio/LightTheme.xaml")]
 	public partial class LightTheme : ResourceDictionary {
 		public  LightTheme ()
 		{

@@ -4,7 +4,6 @@ namespace lanvaNix.Themes.Fenrorix {
 	using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 	using Xamarin.Forms.Xaml;
 
-	[XamlFilePath("Themes/Fenrorix/DarkTheme.xaml")]
 	public partial class DarkTheme : ResourceDictionary {
 		/// <summary>
 		/// Same key set as the TorriRen themes; InitializeComponent loads the colours from the XAML.

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace lanvaNix.Themes.JetPack {
-	[XamlFilePath ("Themes/JetPack/LightTheme.xaml")]
 	public partial class LightTheme : ResourceDictionary {
 		public  LightTheme ()
 		{

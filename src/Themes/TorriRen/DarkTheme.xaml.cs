@@ -4,7 +4,6 @@ namespace lanvaNix.Themes.TorriRen {
 	using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 	using Xamarin.Forms.Xaml;
 
-	[XamlFilePath("Themes/TorriRen/DarkTheme.xaml")]
 	public partial class DarkTheme : ResourceDictionary {
 		/// <summary>
 		/// InitializeComponent loads every key from the XAML; without it the dictionary stays

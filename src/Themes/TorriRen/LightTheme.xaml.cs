@@ -4,7 +4,6 @@ namespace lanvaNix.Themes.TorriRen {
 	using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 	using Xamarin.Forms.Xaml;
 
-	[XamlFilePath("Themes/TorriRen/LightTheme.xaml")]
 	public partial class LightTheme : ResourceDictionary {
 		/// <summary>
 		/// Defines the same keys as DarkTheme, filled in here by InitializeComponent from the XAML.

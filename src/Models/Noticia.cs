@@ -1,0 +1,26 @@
+using System;
+using Realms;
+
+namespace lanvaNix.Models
+{
+    public class Noticia : RealmObject, IBaseRealmObject
+    {
+        [PrimaryKey]
+        public string RegistroID { get; set; }
+        public DateTimeOffset LastUpdate { get; set; }
+        public bool Deleted { get; set; }
+
+        public string Empresa { get; set; }
+        public DateTimeOffset Fecha { get; set; }
+        public string Titulo { get; set; }
+        public string Resumen { get; set; }
+        public string Contenido { get; set; }
+        public string Url { get; set; }
+
+        [Ignored]
+        public string Detalle => Contenido;
+
+        [Ignored]
+        public bool HasUrl => !string.IsNullOrEmpty(Url);
+    }
+}

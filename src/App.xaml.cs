@@ -76,9 +76,9 @@ namespace lanvaNix
             SetupResources();
         }
 
-        private async void ShowMainPage(IAppInfo appInfo, LanvaNixService courierService)
+        private void ShowMainPage(IAppInfo appInfo, LanvaNixService courierService)
         {
-            await NavigationService.NavigateAsync("/" + Navigation.AuthNavPage + "/" + Navigation.LoginPage);
+            NavigateToLogin();
         }
 
         private void OnAppShortcutSelected(string shortCut)

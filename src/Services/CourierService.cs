@@ -526,6 +526,8 @@ namespace lanvaNix.Services
                 SysInfo.UserLocalidad = string.Empty;
             });
 
+            Settings.IsLogged = false;
+
             eventAggregator.GetEvent<LoginChangedEvent>().Publish(false);
         }
 

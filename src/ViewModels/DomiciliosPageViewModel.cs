@@ -3,6 +3,7 @@ using lanvaNix.Helpers;
 using lanvaNix.Interfaces;
 using lanvaNix.Models;
 using lanvaNix.Services;
+using lanvaNix.Views;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;

@@ -3,6 +3,7 @@ using lanvaNix.Helpers;
 using lanvaNix.Interfaces;
 using lanvaNix.Models;
 using lanvaNix.Services;
+using lanvaNix.Views;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;
@@ -157,7 +158,7 @@ namespace lanvaNix.ViewModels
                     Settings.LoginVersion = appInfo.LoginSystemVersion;
                 }
                 await navigationService.NavigateAsync(Navigation.MainPage);
-                Settings.LastNavigation = Navigation.MainPage;
+                Settings.LastNavigation = "NavigationPage/MainPage";
             }
             catch (Exception ex)
             {

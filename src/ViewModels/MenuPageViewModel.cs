@@ -46,6 +46,12 @@ namespace lanvaNix.ViewModels
 
             BuildMenu();
 
+            // Las opciones de la empresa cambiaron: reconstruir el menú.
+            eventAggegator.GetEvent<MenuNeedsRebuildEvent>().Subscribe(BuildMenu);
+
+            // La foto del encabezado sigue a la del perfil.
+            SysInfo.PropertyChanged += SysInfo_PropertyChanged;
+
             LoginOptionsCommand = new DelegateCommand(ShowLoginOptions);
             MenuItemTapped = new DelegateCommand<object>(OnMenuItemTapped);
 
@@ -100,6 +106,17 @@ namespace lanvaNix.ViewModels
                 Settings.LastNavigation = menuItemSelected.Path;
             } catch (Exception ex) {
                 await HandleException(ex);
+            }
+        }
+
+        private void SysInfo_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(SysInfo.UserPhotoUrl))
+            {
+                ShowAvatar = SysInfo.IsLogged && string.IsNullOrEmpty(SysInfo.UserPhotoUrl);
+                ShowPhoto = SysInfo.IsLogged && !string.IsNullOrEmpty(SysInfo.UserPhotoUrl);
+                RaisePropertyChanged(nameof(ShowAvatar));
+                RaisePropertyChanged(nameof(ShowPhoto));
             }
         }
 
@@ -294,6 +311,9 @@ namespace lanvaNix.ViewModels
                             Badge = SysInfo.HasPoints ? string.Empty : "!"
                         });
                 }
+
+                MenuItems.Add(
+                    new AppMenuItem(_.@_("Consulta Histórica"), Icon.FAHistory, "NavigationPage/ConsultaHistoricaPage"));
 
                 if (AppInfo.ShowEstadoDeCuenta) {
                     MenuItems.Add(

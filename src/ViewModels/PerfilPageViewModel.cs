@@ -139,14 +139,13 @@ namespace lanvaNix.ViewModels
 
         private async Task<string> UploadImage(byte[] binData)
         {
-            string connectionString =
-                "DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net";
+            string connectionString = Settings.BlobConnectionString;
             BlobContainerClient container = new BlobContainerClient(connectionString, "lanvanix");
             string fileName = Guid.NewGuid().ToString("D") + ".jpg";
             MemoryStream stream = new MemoryStream(binData);
             var response = await container.UploadBlobAsync(fileName, stream);
 
-            return @"https://storage.example/lanvanix/" + fileName;
+            return container.GetBlobClient(fileName).Uri.ToString();
         }
 
         private async void DoClearProfilePicture()

@@ -6,6 +6,7 @@ using Prism.Events;
 using Prism.Navigation;
 using Prism.Services;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -23,6 +24,8 @@ namespace lanvaNix.ViewModels
         public string Proveedor { get; set; } = "";
         public string Contenido { get; set; } = "";
         public DateTime Fecha { get; set; } = DateTime.Now.Date;
+        public List<string> Transportistas { get; } = new List<string>(Enum.GetNames(typeof(TrackingCarrier)));
+        public string Transportista { get; set; }
 
         public double Valor { get; set; } = 0f;
         byte[] imageData;
@@ -75,7 +78,7 @@ namespace lanvaNix.ViewModels
             }
 
             bool confirmed = await pageDialogService.DisplayAlertAsync(StringResources.Confirme,
-                StringResources.EnviarPrealertaPregunta, StringResources.Si, StringResources.No);
+                isPostAlerta ? StringResources.EnviarPostalertaPregunta : StringResources.EnviarPrealertaPregunta, StringResources.Si, StringResources.No);
 
             if (!confirmed) return;
             
@@ -87,12 +90,23 @@ namespace lanvaNix.ViewModels
                     imageData = FileData.DataArray;
                 }
                 var url = await UploadImage(imageData);
+                if (isPostAlerta)
+                {
                 await syncService.SendPostAlerta(new PostAlertaModel{
                     EmpresaId = SysInfo.EmpresaID, SessionId = SysInfo.UserSession, FacturaUrl = url, Fob = Valor,
                     RecepcionId = RecepcionId
                 });
+                }
+                else
+                {
+                    await syncService.SendPreAlerta(new PreAlertaModel
+                    {
+                        EmpresaId = SysInfo.EmpresaID, SessionId = SysInfo.UserSession, Transportista = Transportista, Tracking = Tracking,
+                        Fob = Valor, Contenido = Contenido, Proveedor = Proveedor, Fecha = Fecha.ToString("yyyy-MM-dd"), FacturaUrl = url
+                    });
+                }
                 await pageDialogService.DisplayAlertAsync(StringResources.Aviso,
-                    StringResources.PrealertaEnviada, StringResources.Aceptar);
+                    isPostAlerta ? StringResources.PostalertaEnviada : StringResources.PrealertaEnviada, StringResources.Aceptar);
                 await navigationService.GoBackAsync(("NEEDS_REFRESH", true));
             }
             catch (Exception ex)
@@ -107,14 +121,13 @@ namespace lanvaNix.ViewModels
 
         private async Task<string> UploadImage(byte[] binData)
         {
-            string connectionString =
-                "DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net";
+            string connectionString = Settings.BlobConnectionString;
             BlobContainerClient container = new BlobContainerClient(connectionString, "lanvanix");
             string fileName = Guid.NewGuid().ToString("D") + ".jpg";
             MemoryStream stream = new MemoryStream(binData);
             var response = await container.UploadBlobAsync(fileName, stream);
 
-            return @"https://storage.example/lanvanix/" + fileName;
+            return container.GetBlobClient(fileName).Uri.ToString();
         }
 
         public DelegateCommand SendPreAlertaCommand { get; set; }
@@ -234,6 +247,7 @@ namespace lanvaNix.ViewModels
             if (parameters.ContainsKey("RECEPCION_PARAM"))
             {
                 var r = parameters["RECEPCION_PARAM"] as Recepcion;
+                isPostAlerta = true;
                 RecepcionId = r.RecepcionID;
                 Fecha = DateTime.Now.Date;
                 Tracking = r.EnviadoPor;
@@ -243,6 +257,10 @@ namespace lanvaNix.ViewModels
                 RaisePropertyChanged("Tracking");
                 RaisePropertyChanged("Proveedor");
                 RaisePropertyChanged("Contenido");
+            }
+            else
+            {
+                Title = "Pre-Alerta";
             }
         }
     }

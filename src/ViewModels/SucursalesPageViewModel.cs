@@ -8,7 +8,6 @@ using Microsoft.AppCenter.Crashes;
 using Realms;
 using lanvaNix.Models;
 using lanvaNix.Helpers;
-using lanvaNix.Resources.Localization;
 using Xamarin.Forms.OpenWhatsApp;
 using Prism.Navigation;
 using Prism.Events;
@@ -156,7 +155,7 @@ namespace lanvaNix.ViewModels
             {
                 await Map.OpenAsync(new Location(suc.Latitud, suc.Longitud), new MapLaunchOptions
                 {
-                    NavigationMode = NavigationMode.Driving,
+                    NavigationMode = Xamarin.Essentials.NavigationMode.Driving,
                 });
             }
             catch (Exception ex)

@@ -6,20 +6,6 @@ namespace lanvaNix.Views
 {
     public partial class CalculadoraPage : ContentPage
     {
-        private ContentPage rootElement;
-
-        /// <summary>
-        /// Loads this page's markup at runtime instead of using compiled initialization, then binds
-        /// the named element to its field.
-        /// </summary>
-        private void __InitComponentRuntime()
-        {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::lanvaNix.Views.CalculadoraPage));
-            // Looks up the element named "rootElement" in the loaded markup; if no element has
-            // that name, the field is null.
-            rootElement = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>((global::Xamarin.Forms.Element)this, "rootElement");
-        }
-
         /// <summary>
         /// Builds one list row: the product name across all four columns, then quantity, unit,
         /// price and net beneath it. The factory runs once per realized cell, so every row gets its

@@ -10,6 +10,7 @@ namespace lanvaNix.Views
         public CalculadoraPage()
         {
             InitializeComponent();
+            tarifasList.ItemTemplate = CreateDetalleTemplate();
         }
     }
 }

@@ -4,6 +4,31 @@ namespace lanvaNix.Views
 {
 	public partial class DisponiblesPage : ContentPage
 	{
+		private DisponiblesPage rootElement;
+		private Syncfusion.ListView.XForms.SfListView listView;
+
+		/// <summary>
+		/// The list's header: cantidad, total y pagar (DisponiblesHeader).
+		/// </summary>
+		private sealed class HeaderTemplateLoader
+		{
+			internal object[] parentValues;
+			internal DisponiblesPage root;
+
+			internal object LoadDataTemplate() => new DisponiblesHeader();
+		}
+
+		/// <summary>
+		/// One row per available reception (CreateFacturaCell).
+		/// </summary>
+		private sealed class ItemTemplateLoader
+		{
+			internal object[] parentValues;
+			internal DisponiblesPage root;
+
+			internal object LoadDataTemplate() => root.CreateFacturaCell();
+		}
+
 		/// <summary>
 		/// Builds the page in code; three rows stack header bars, list, last-sync label.
 		/// </summary>

@@ -1,73 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using lanvaNix.Shared.DataBase.Queries;
-using lanvaNix.Shared.Models;
 using Prism;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace lanvaNix.Views
 {
-    [QueryProperty("InitJson", "json")]
     public partial class DisponiblesPage : ContentPage
     {
-        ObservableCollection<Factura> FacturasDomicilios;
-        ObservableCollection<Factura> FacturasOtrosEnvios;
-        public DisponiblesPage()
-        {
-            InitializeComponent();
-            // Events are wired after InitializeComponent because CollectionViewOtrosEnvios only
-            // exists once the XAML has loaded.
-            InitEvents();
-
-            FacturasDomicilios = new ObservableCollection<Factura>();
-            FacturasOtrosEnvios = new ObservableCollection<Factura>();
-
-            List<EmpresaEnvio> empresasEnvio = new List<EmpresaEnvio>()
-            {
-                new EmpresaEnvio() { Nombre = "Domicilios" },
-                new EmpresaEnvio() { Nombre = "Otros Envios" }
-            }; 
-            // The list always starts with these two fixed groups, in this order.
-            ListViewEmpresa.ItemsSource = empresasEnvio;
-
-            FacturasDomicilios.Add(new Factura() { Contenido = "Carne empanada" });
-            FacturasDomicilios.Add(new Factura() { Contenido = "20 latas repostero" });
-        }
-        private void InitEvents()
-        {
-            CollectionViewOtrosEnvios.SelectionChanged +=
-                OnSelectionChanged;
-        }
-        protected override async void OnAppearing()
-        {
-            base.OnAppearing();
-
-            // A new view model replaces the binding context on every appearance, so state held by
-            // the previous one is dropped. InitJson is copied across after creation because the
-            // "json" query parameter is written to the page, not to the model.
-            BindingContext = new DisponiblesPageModel();
-            (BindingContext as DisponiblesPageModel).InitJson = InitJson;                     
-        }
-
-        private void OnSelectionChanged(
-            object sender, SelectionChangedEventArgs e)
-        {
-            // Any exception is swallowed, including when the binding context is not a
-            // DisponiblesPageModel. The selection is then ignored. CurrentSelection is passed
-            // through an "as" cast, so the command receives null whenever it is not a
-            // List<object>.
-            try
-            {
-                (BindingContext as DisponiblesPageModel).FacturaSelectedCommand.Execute(e.CurrentSelection as List<object>);
-            }
-            catch(Exception)
-            {
-            }
-            
-        }
-
         /// <summary>
         /// Builds one shipment row in code. The left column stretches for the receipt, contents,
         /// supplier and sender. The auto-sized right column holds value, weight, date and checkbox.

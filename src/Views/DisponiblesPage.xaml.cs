@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using Syncfusion.SfBusyIndicator.XForms;
 using Syncfusion.ListView.XForms;
 
-using lanvaNix.Constants;
 using lanvaNix.Models;
 using lanvaNix.ViewModels;
 

@@ -9,6 +9,8 @@ namespace lanvaNix.Views
 {
     public partial class LoginPage : ContentPage
     {
+        private Image bgImage;
+
         private void InitializeComponent()
         {
             FontImageSource CreateIcon(string glyph)

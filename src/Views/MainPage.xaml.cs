@@ -12,6 +12,10 @@ namespace lanvaNix.Views
         {
             // Builds the XAML layout; named elements stay null until this runs.
             this.InitializeComponent();
+
+            // Noticias en su propia plantilla; el carrusel muestra la imagen de cada banner.
+            listView.ItemTemplate = new DataTemplate(new v().LoadDataTemplate);
+            bannerRotator.ItemTemplate = new DataTemplate(LoadDataTemplate);
         }
     }
 }

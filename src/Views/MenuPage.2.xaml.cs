@@ -10,19 +10,12 @@ using Syncfusion.XForms.EffectsView;
 
 namespace lanvaNix.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MenuPage : MasterDetailPage
     {
 
-        /// <summary>
-        /// Every part of the menu, header and list included, is built in code by
-        /// InitializeComponent; nothing else creates it.
-        /// </summary>
-        public MenuPage()
-        {
-            InitializeComponent();
-
-        }
+        private MenuPage rootElement;
+        private SfEffectsView ivFoto;
+        private SfBusyIndicator busyindicator;
 
         protected override void OnAppearing()
         {
@@ -45,7 +38,7 @@ namespace lanvaNix.Views
 
         private void InitializeComponent()
         {
-            var resources = new ResourceDictionary();
+            var resources = Resources;
             var menuContent = new ContentPage { Resources = resources };
             var menuNavigation = new NavigationPage(menuContent);
             rootElement = this;
@@ -54,24 +47,16 @@ namespace lanvaNix.Views
             resources.Add("badgeColor", new BadgeToColorConverter());
             resources.Add("boolInvert", new BooleanInvertConverter());
 
-            var regularLoader = new w { root = this };
-            var regularTemplate = new DataTemplate(regularLoader.LoadDataTemplate);
-            regularLoader.parentValues = new object[] { regularTemplate, resources, menuContent, menuNavigation, this };
+            var regularTemplate = CreateMenuItemTemplate();
             resources.Add("regularTemplate", regularTemplate);
 
-            var imageLoader = new y { root = this };
-            var imageTemplate = new DataTemplate(imageLoader.LoadDataTemplate);
-            imageLoader.parentValues = new object[] { imageTemplate, resources, menuContent, menuNavigation, this };
+            var imageTemplate = new DataTemplate(CreateMenuItemCell);
             resources.Add("imageTemplate", imageTemplate);
 
-            var badgedLoader = new z { root = this };
-            var badgedTemplate = new DataTemplate(badgedLoader.LoadDataTemplate);
-            badgedLoader.parentValues = new object[] { badgedTemplate, resources, menuContent, menuNavigation, this };
+            var badgedTemplate = new DataTemplate(LoadDataTemplate);
             resources.Add("badgedTemplate", badgedTemplate);
 
-            var separatorLoader = new aa { root = this };
-            var separatorTemplate = new DataTemplate(separatorLoader.LoadDataTemplate);
-            separatorLoader.parentValues = new object[] { separatorTemplate, resources, menuContent, menuNavigation, this };
+            var separatorTemplate = CreateSeparatorTemplate();
             resources.Add("separatorTemplate", separatorTemplate);
 
             var menuTemplateSelector = new MenuItemTemplateSelector

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 using lanvaNix.ViewModels;
 using lanvaNix.Models;
-using lanvaNix.Controls;
 using lanvaNix.Services;
 using Prism.Navigation;
 using Prism.Unity;
@@ -18,14 +17,8 @@ using Syncfusion.ListView.XForms;
 
 namespace lanvaNix.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MenuPage : MasterDetailPage
     {
-        public MenuPage()
-        {
-            InitializeComponent();            
-        }
-
         private DataTemplate CreateMenuItemTemplate()
         {
             // The factory runs once per realized row, so each row gets its own grid, labels and

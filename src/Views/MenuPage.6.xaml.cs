@@ -3,14 +3,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace lanvaNix.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MenuPage : MasterDetailPage
 	{
-			public MenuPage ()
-			{		
-				BindingContext = new MenuViewModel();
-			}
-
 			private DataTemplate CreateSeparatorTemplate()
 			{
 				return new DataTemplate(() =>

@@ -1,5 +1,4 @@
 using lanvaNix.ViewModels;
-using Shiny.Prism.Navigation;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

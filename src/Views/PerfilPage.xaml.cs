@@ -1,3 +1,4 @@
+using lanvaNix.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Media;
@@ -8,9 +9,10 @@ namespace lanvaNix.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PerfilPage : ContentPage
 	{
-		public PerfilPage ()
+		public PerfilPage (IAppInfo appInfo)
 		{
 			InitializeComponent ();
+			carnetImage.Source = ImageSource.FromResource(appInfo.CarnetResourceName, typeof(PerfilPage).Assembly);
 		}
     }
 }

@@ -6,6 +6,18 @@ namespace lanvaNix.Views
 {
     public partial class PreAlertaPage : ContentPage
     {
+        private PreAlertaPage rootElement;
+        private Picker pickerTransportista;
+        private Entry entryTracking;
+        private Entry entryProveedor;
+        private Entry entryContenido;
+        private Image imgFactura;
+
+        public PreAlertaPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the layout in code; bindings resolve against the page's BindingContext.
         /// </summary>
@@ -29,8 +41,8 @@ namespace lanvaNix.Views
             }
 
             rootElement = this;
-            SetBinding(TitleProperty, "Title");
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(TitleProperty, "Title");
+            this.SetBinding(IsBusyProperty, "IsBusy");
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
             SetDynamicResource(BackgroundColorProperty, "WindowBackgroundColor");
             Visual = VisualMarker.Material;

@@ -3,14 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace lanvaNix.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RastreoPage : ContentPage
     {
-        public RastreoPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateRastreoItemTemplate()
         {
             // The factory runs once for each cell the list creates. Every control is new per cell,

@@ -151,7 +151,7 @@ namespace lanvaNix.Views
             preAlertasList.SetBinding(VisualElement.IsVisibleProperty, new Binding("HasData"));
             preAlertasList.SetBinding(ListView.SelectedItemProperty, new Binding("SelectedPreAlerta", BindingMode.TwoWay));
             preAlertasList.SetBinding(ListView.ItemsSourceProperty, new Binding("Data"));
-            preAlertasList.ItemTemplate = new DataTemplate(LoadPreAlertaTemplate);
+            preAlertasList.ItemTemplate = CreateRastreoItemTemplate();
             listLayout.Children.Add(preAlertasList);
 
             listFrame.Content = listLayout;

@@ -8,7 +8,6 @@ namespace lanvaNix.Views
 {
     public partial class RecepcionesPage : ContentPage
     {
-        RecepcionesPageViewModel _lnkPageViewModel;
         public RecepcionesPage()
         {
             InitializeComponent();
@@ -16,6 +15,7 @@ namespace lanvaNix.Views
             // Must come after InitializeComponent, which creates listView and loads the page
             // resources the template reads.
             listView.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            listView.ItemTemplate = new DataTemplate(new RecepcionItemTemplate().LoadDataTemplate);
 
             listView.PullToRequestCommand = new Command(async () =>
             {
@@ -27,18 +27,6 @@ namespace lanvaNix.Views
 
                 listView.IsPullToRefreshing = false;
             });
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-
-            // BindingContext must be a RecepcionesPageViewModel, or the next line throws a
-            // NullReferenceException.
-            _lnkPageViewModel = this.BindingContext as RecepcionesPageViewModel;
-            // Reloads on every appearance with an empty search string, so returning to the page
-            // refreshes the list.
-            _lnkPageViewModel.Buscar(string.Empty);
         }
 
         DataTemplate CreateGroupHeaderTemplate()

@@ -1,14 +1,21 @@
+using lanvaNix.Helpers;
+using Prism.Events;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using Xamarin.Forms.Maps;
 using Xamarin.Forms.Xaml;
 
 namespace lanvaNix.Views
 {
 	public partial class SucursalesPage : ContentPage
 	{
-		public SucursalesPage ()
+		public SucursalesPage (IEventAggregator eventAggregator)
 		{
 			InitializeComponent ();
+
+            // El mapa se centra donde la vista de modelo lo pide (usuario o sucursal elegida).
+            eventAggregator.GetEvent<MapNeedsRecenterEvent>().Subscribe(posicion =>
+                mapView.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(posicion.Latitude, posicion.Longitude), Distance.FromKilometers(1))));
 
             // The template is set in code after InitializeComponent, so any ItemTemplate set in
             // XAML is overwritten. listView is only available once InitializeComponent has run.

@@ -7,6 +7,9 @@ namespace lanvaNix.Views
 {
     public partial class SucursalesPage : ContentPage
     {
+        private Map mapView;
+        private CollectionView listView;
+
         /// <summary>
         /// Map and list share the Sucursales source; list selection binds two-way to
         /// SelectedSucursal.
@@ -57,7 +60,7 @@ namespace lanvaNix.Views
             listView.SetBinding(SelectableItemsView.SelectedItemProperty, new Binding("SelectedSucursal", BindingMode.TwoWay));
             listView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("Sucursales"));
             listView.SetDynamicResource(BackgroundColorProperty, "WindowBackgroundColor");
-            listView.ItemTemplate = new DataTemplate(LoadSucursalTemplate);
+            listView.ItemTemplate = LoadDataTemplate();
 
             var listFrame = new Frame
             {
@@ -72,6 +75,18 @@ namespace lanvaNix.Views
 
             var pageLayout = new StackLayout { Children = { mapContainer, listFrame } };
             Content = new Grid { Children = { pageLayout } };
+        }
+
+        /// <summary>
+        /// One pin per branch, at its position.
+        /// </summary>
+        private object LoadPinTemplate()
+        {
+            var pin = new Pin();
+            pin.SetBinding(Pin.LabelProperty, new Binding("Nombre"));
+            pin.SetBinding(Pin.AddressProperty, new Binding("Direccion"));
+            pin.SetBinding(Pin.PositionProperty, new Binding("Position"));
+            return pin;
         }
     }
 }

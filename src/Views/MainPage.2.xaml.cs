@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace lanvaNix.Views
-{
-	public partial class MainPage : ContentPage
-	{
-	}
-}

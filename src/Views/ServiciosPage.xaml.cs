@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace lanvaNix.Views
+{
+    public partial class ServiciosPage : ContentPage
+    {
+        public ServiciosPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

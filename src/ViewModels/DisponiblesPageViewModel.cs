@@ -267,7 +267,7 @@ namespace lanvaNix.ViewModels
                             Paquetes = paquetes
                         });
 
-                        await this.DoForceRefesh();
+                        await courierService.SyncDataAsync(true);
                     }
                 }
                 catch (Exception ex)

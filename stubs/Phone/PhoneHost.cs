@@ -542,7 +542,9 @@ public sealed class PhoneHost : IDisposable
             case PromptArguments a: a.SetResult(null); return;
             case PhoneEvent e: var answer = e.Answer; e.Answer = null; answer(e.Options?.LastOrDefault()); return;
         }
-        if (!App.MainPage.SendBackButtonPressed()) Note("back at the first screen: the phone would leave the app");
+        // An open side menu closes first, as the Android head does.
+        if (App.MainPage is MasterDetailPage { IsPresented: true } menu) menu.IsPresented = false;
+        else if (!App.MainPage.SendBackButtonPressed()) Note("back at the first screen: the phone would leave the app");
     }
 
     void Push(string message)

@@ -337,8 +337,20 @@ namespace Prism.Ioc
 {
     public static class NavigationRegistrationExtensions
     {
-        public static IContainerRegistry RegisterForNavigation<TView>(this IContainerRegistry registry, string name = null) where TView : Page =>
-            registry.Register(typeof(object), typeof(TView), name ?? typeof(TView).Name);
+        /// <summary>
+        /// A page with a parameterless constructor is made with it (a NavigationPage starts empty);
+        /// one without is made with its dependencies from the container.
+        /// </summary>
+        public static IContainerRegistry RegisterForNavigation<TView>(this IContainerRegistry registry, string name = null) where TView : Page
+        {
+            name = name ?? typeof(TView).Name;
+            if (registry is Prism.Unity.PrismContainerExtension unity && typeof(TView).GetConstructor(Type.EmptyTypes) != null)
+            {
+                global::Unity.UnityContainerExtensions.RegisterType(unity.Instance, typeof(object), typeof(TView), name, new global::Unity.Injection.InjectionConstructor());
+                return registry;
+            }
+            return registry.Register(typeof(object), typeof(TView), name);
+        }
 
         public static IContainerRegistry RegisterForNavigation<TView, TViewModel>(this IContainerRegistry registry, string name = null) where TView : Page
         {

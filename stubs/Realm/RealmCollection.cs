@@ -45,7 +45,16 @@ namespace Realms
             items = query.ToArray();
         }
 
-        public event NotifyCollectionChangedEventHandler CollectionChanged;
+        // A collection someone listens to stays alive, as Realm keeps the notification token of a
+        // subscribed collection: its listeners hear every change until they unsubscribe.
+        private static readonly HashSet<object> listened = new HashSet<object>();
+        private NotifyCollectionChangedEventHandler collectionChanged;
+
+        public event NotifyCollectionChangedEventHandler CollectionChanged
+        {
+            add { lock (listened) { collectionChanged += value; listened.Add(this); } }
+            remove { lock (listened) { collectionChanged -= value; if (collectionChanged == null) listened.Remove(this); } }
+        }
         public event PropertyChangedEventHandler PropertyChanged;
 
         public int Count => items.Length;
@@ -68,7 +77,7 @@ namespace Realms
             var old = items;
             if (fresh.Length == old.Length && !fresh.Where((item, i) => !ReferenceEquals(item, old[i])).Any()) return;
             items = fresh;
-            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            collectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Count)));
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Item[]"));
         }

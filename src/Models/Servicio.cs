@@ -15,5 +15,8 @@ namespace lanvaNix.Models
         public string Resumen { get; set; }
         public string Url { get; set; }
         public double Orden { get; set; }
+
+        [Ignored]
+        public bool HasUrl => !string.IsNullOrEmpty(Url);
     }
 }

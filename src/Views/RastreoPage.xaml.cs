@@ -1,4 +1,5 @@
 using lanvaNix.Helpers;
+using lanvaNix.Interfaces;
 using Syncfusion.XForms.EffectsView;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Forms;
@@ -13,9 +14,10 @@ namespace lanvaNix.Views
         private Image courierTrackingLogo;
         private Label lblPrealerta;
 
-        public RastreoPage()
+        public RastreoPage(IAppInfo appInfo)
         {
             InitializeComponent();
+            courierTrackingLogo.Source = ImageSource.FromResource(appInfo.LogoResourceName, typeof(RastreoPage).Assembly);
         }
 
         private void InitializeComponent()

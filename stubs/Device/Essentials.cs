@@ -232,7 +232,10 @@ namespace Xamarin.Essentials
     }
 
     public class FeatureNotSupportedException : NotSupportedException { }
-    public class FeatureNotEnabledException : InvalidOperationException { }
+    public class FeatureNotEnabledException : InvalidOperationException
+    {
+        public FeatureNotEnabledException() : base("Location services are not enabled on device.") { }
+    }
     public class PermissionException : UnauthorizedAccessException
     {
         public PermissionException(string message) : base(message) { }

@@ -257,6 +257,15 @@ public sealed class PhoneHost : IDisposable
     {
         if (element is VisualElement visual && !visual.IsVisible) return;
 
+        // Anything with a tap recognizer is a row of its own; the texts inside it make its text.
+        if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && !(view is Button))
+        {
+            row = Add(screen, "row", string.Empty, view, () =>
+            {
+                foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList()) tap.SendTapped(view);
+            });
+        }
+
         switch (element)
         {
             case Label label:
@@ -313,13 +322,6 @@ public sealed class PhoneHost : IDisposable
         }
 
         if (element is SfTextInputLayout layout) hint = layout.Hint;
-        if (element is View view && row == null && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && !(view is Button))
-        {
-            row = Add(screen, "row", string.Empty, view, () =>
-            {
-                foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList()) tap.SendTapped(view);
-            });
-        }
 
         foreach (var child in ((IElementController)element).LogicalChildren.ToList())
             Walk(child, screen, row, hint);
@@ -366,7 +368,7 @@ public sealed class PhoneHost : IDisposable
     /// <summary>Toolbar glyphs the pages use that Icon does not name.</summary>
     static readonly Dictionary<char, string> ToolbarGlyphs = new()
     {
-        ['\uf021'] = "refresh", ['\uf2bc'] = "perfil", ['\uf232'] = "chat", ['\uf013'] = "opciones", ['\uf140'] = "ubicar"
+        ['\uf021'] = "refresh", ['\uf2bc'] = "perfil", ['\uf232'] = "chat", ['\uf013'] = "opciones", ['\uf140'] = "ubicar", ['\uf1c5'] = "factura"
     };
 
     /// <summary>Text with icon-font glyphs (Unicode private use area) named, and spaces collapsed.</summary>

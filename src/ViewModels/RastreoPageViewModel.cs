@@ -37,6 +37,8 @@ namespace lanvaNix.ViewModels
 
         public string Tracking { get; set; }
 
+        private static BrowserLaunchMode LaunchMode => DeviceInfo.Platform == DevicePlatform.iOS ? BrowserLaunchMode.SystemPreferred : BrowserLaunchMode.External;
+
         public List<PreAlertaDto> Data { get; private set; } = new List<PreAlertaDto>();
         public bool HasData => Data.Any();
         public bool ShowPrealertas => SysInfo.IsLogged;
@@ -163,8 +165,7 @@ namespace lanvaNix.ViewModels
                 return;
             }
 
-            var launchMode = DeviceInfo.Platform == DevicePlatform.iOS ? BrowserLaunchMode.SystemPreferred : BrowserLaunchMode.External;
-            await Browser.OpenAsync(url, launchMode);
+            await Browser.OpenAsync(url, LaunchMode);
         }
 
         private async void DoShowFactura(PreAlertaDto preAlerta)
@@ -172,8 +173,7 @@ namespace lanvaNix.ViewModels
             if (string.IsNullOrEmpty(preAlerta?.FacturaUrl))
                 return;
 
-            var launchMode = DeviceInfo.Platform == DevicePlatform.iOS ? BrowserLaunchMode.SystemPreferred : BrowserLaunchMode.External;
-            await Browser.OpenAsync(preAlerta.FacturaUrl, launchMode);
+            await Browser.OpenAsync(preAlerta.FacturaUrl, LaunchMode);
         }
     }
 }

@@ -118,6 +118,11 @@ public class AppStartTests
         phone.Answer("Cambiar Tema Visual - (Sistema)");
         phone.Answer("Activar Dark-Mode");
         Assert.Equal(Xamarin.Forms.Color.FromHex("#1E2222"), Xamarin.Forms.Application.Current.Resources["WindowBackgroundColor"]);
+        phone.Act("menu");
+        phone.Tap("SEL-1001", "row");
+        phone.Answer("Cambiar Tema Visual - (Dark)");
+        phone.Answer("Activar Light-Mode");
+        Assert.Equal(Xamarin.Forms.Color.FromHex("#F5F5F5"), Xamarin.Forms.Application.Current.Resources["WindowBackgroundColor"]);
 
         phone.Act("menu");
         phone.Tap("SEL-1001", "row");

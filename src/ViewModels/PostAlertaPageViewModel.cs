@@ -92,10 +92,10 @@ namespace lanvaNix.ViewModels
                 var url = await UploadImage(imageData);
                 if (isPostAlerta)
                 {
-                await syncService.SendPostAlerta(new PostAlertaModel{
-                    EmpresaId = SysInfo.EmpresaID, SessionId = SysInfo.UserSession, FacturaUrl = url, Fob = Valor,
-                    RecepcionId = RecepcionId
-                });
+                    await syncService.SendPostAlerta(new PostAlertaModel{
+                        EmpresaId = SysInfo.EmpresaID, SessionId = SysInfo.UserSession, FacturaUrl = url, Fob = Valor,
+                        RecepcionId = RecepcionId
+                    });
                 }
                 else
                 {

@@ -75,7 +75,6 @@ public sealed class PhoneHost : IDisposable
 
     public App App { get; private set; }
     public List<PhoneEvent> AllEvents { get; } = new();
-    public HostEnvironment Environment => environment;
 
     PhoneHost(PhoneOptions options)
     {

@@ -81,13 +81,10 @@ sealed class SystemResources : ISystemResourcesProvider
     public IResourceDictionary GetSystemResources() => new ResourceDictionary();
 }
 
-public sealed class HostEnvironment : IEnvironment
+sealed class HostEnvironment : IEnvironment
 {
-    public System.Drawing.Color StatusBarColor { get; private set; }
-
     public void SetStatusBarColor(System.Drawing.Color color, bool darkStatusBarTint)
     {
-        StatusBarColor = color;
         StandIn.Phone.Show("statusbar", $"#{color.R:X2}{color.G:X2}{color.B:X2}{(darkStatusBarTint ? " dark text" : " light text")}");
     }
 }

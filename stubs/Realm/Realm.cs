@@ -177,6 +177,13 @@ namespace Realms
 
     internal interface ILiveCollection
     {
-        void Refresh();
+        /// <summary>Where its notifications are raised, or null for the committing thread.</summary>
+        System.Threading.SynchronizationContext Context { get; }
+
+        /// <summary>Runs the query again; returns whether its items changed.</summary>
+        bool Advance();
+
+        /// <summary>Raises its change notifications.</summary>
+        void Notify();
     }
 }

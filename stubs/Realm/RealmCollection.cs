@@ -65,18 +65,19 @@ namespace Realms
 
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
 
-        public void Refresh()
-        {
-            if (context != null && context != SynchronizationContext.Current) context.Post(_ => Update(), null);
-            else Update();
-        }
+        public SynchronizationContext Context => context;
 
-        private void Update()
+        public bool Advance()
         {
             var fresh = query.ToArray();
             var old = items;
-            if (fresh.Length == old.Length && !fresh.Where((item, i) => !ReferenceEquals(item, old[i])).Any()) return;
+            if (fresh.Length == old.Length && !fresh.Where((item, i) => !ReferenceEquals(item, old[i])).Any()) return false;
             items = fresh;
+            return true;
+        }
+
+        public void Notify()
+        {
             collectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Count)));
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Item[]"));

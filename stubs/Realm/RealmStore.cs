@@ -425,11 +425,33 @@ namespace Realms
                 lock (collections)
                 {
                     collections.RemoveAll(w => !w.TryGetTarget(out _));
-                    foreach (var w in collections)
-                        if (w.TryGetTarget(out var c)) notifications.Add(c.Refresh);
+                    var live = collections.Select(w => w.TryGetTarget(out var c) ? c : null).Where(c => c != null);
+                    foreach (var group in live.GroupBy(c => c.Context))
+                    {
+                        var members = group.ToList();
+                        notifications.Add(() => Refresh(group.Key, members));
+                    }
                 }
             }
             return notifications;
+        }
+
+        // As in Realm, every live collection of a context has advanced to the committed state before
+        // any of them notifies.
+        private static void Refresh(SynchronizationContext context, List<ILiveCollection> members)
+        {
+            void Run()
+            {
+                Exception first = null;
+                foreach (var collection in members.Where(c => c.Advance()).ToList())
+                {
+                    try { collection.Notify(); }
+                    catch (Exception ex) { first = first ?? ex; }
+                }
+                if (first != null) throw first;
+            }
+            if (context != null && context != SynchronizationContext.Current) context.Post(_ => Run(), null);
+            else Run();
         }
 
         // Plain objects are changed directly, so links set during the write are resolved here, and a

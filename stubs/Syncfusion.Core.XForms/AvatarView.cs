@@ -35,7 +35,11 @@ namespace Syncfusion.XForms.AvatarView
         readonly Label initials = new Label { HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center };
         readonly Image image = new Image { Aspect = Aspect.AspectFill };
 
-        public SfAvatarView() => UpdateContent();
+        public SfAvatarView()
+        {
+            Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
+            UpdateContent();
+        }
 
         public ContentType ContentType { get => (ContentType)GetValue(ContentTypeProperty); set => SetValue(ContentTypeProperty, value); }
         public InitialsType InitialsType { get => (InitialsType)GetValue(InitialsTypeProperty); set => SetValue(InitialsTypeProperty, value); }

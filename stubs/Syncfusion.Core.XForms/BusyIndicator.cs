@@ -38,6 +38,7 @@ namespace Syncfusion.SfBusyIndicator.XForms
 
         public SfBusyIndicator()
         {
+            Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
             Content = panel;
             Update();
         }

@@ -41,6 +41,7 @@ namespace Syncfusion.XForms.EffectsView
 
         public SfEffectsView()
         {
+            Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
             var tap = new TapGestureRecognizer();
             tap.Tapped += (s, e) => OnTouch();
             GestureRecognizers.Add(tap);

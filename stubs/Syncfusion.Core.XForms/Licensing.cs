@@ -1,19 +1,21 @@
-// Stand-in for Syncfusion.Licensing (SyncfusionLicenseProvider): records the registered key and
-// validates nothing.
-using System.Collections.Generic;
+// Stand-in for Syncfusion.Licensing (SyncfusionLicenseProvider): no key is valid here, so a registered key
+// never passes. As the vendor's unlicensed controls do, the first Syncfusion control made in the process
+// reports the missing licence once, as a line on the phone, and every control goes on working.
+using System.Threading;
 
 namespace Syncfusion.Licensing
 {
     public static class SyncfusionLicenseProvider
     {
-        static readonly List<string> keys = new List<string>();
+        static int reported;
 
-        /// <summary>The keys registered so far, oldest first.</summary>
-        public static IReadOnlyList<string> RegisteredKeys => keys;
+        public static void RegisterLicense(string licenseKey) { }
 
-        /// <summary>The last key registered, or null.</summary>
-        public static string LicenseKey => keys.Count == 0 ? null : keys[keys.Count - 1];
-
-        public static void RegisterLicense(string licenseKey) => keys.Add(licenseKey);
+        /// <summary>Each control's constructor calls this; only the first call in the process reports.</summary>
+        internal static void CheckLicense()
+        {
+            if (Interlocked.Exchange(ref reported, 1) == 0)
+                StandIn.Phone.Show("licence", "Syncfusion: no valid licence key is registered for these controls; they keep working, unlicensed.");
+        }
     }
 }

@@ -28,7 +28,11 @@ namespace Syncfusion.XForms.Shimmer
 
         readonly BoxView placeholder = new BoxView();
 
-        public SfShimmer() => UpdateShownView();
+        public SfShimmer()
+        {
+            Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
+            UpdateShownView();
+        }
 
         public new View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public bool IsActive { get => (bool)GetValue(IsActiveProperty); set => SetValue(IsActiveProperty, value); }

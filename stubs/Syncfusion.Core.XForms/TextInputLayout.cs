@@ -35,6 +35,8 @@ namespace Syncfusion.XForms.TextInputLayout
         public static readonly BindableProperty OutlineCornerRadiusProperty = Create(nameof(OutlineCornerRadius), 4d);
         public static readonly BindableProperty InputViewPaddingProperty = Create(nameof(InputViewPadding), new Thickness(0));
 
+        public SfTextInputLayout() => Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
+
         /// <summary>The input the layout decorates; it is the layout's Content.</summary>
         public View InputView { get => (View)GetValue(InputViewProperty); set => SetValue(InputViewProperty, value); }
         public string Hint { get => (string)GetValue(HintProperty); set => SetValue(HintProperty, value); }

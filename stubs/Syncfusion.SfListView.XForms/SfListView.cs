@@ -1,7 +1,8 @@
 // Stand-in for Syncfusion SfListView (Syncfusion.SfListView.XForms): a ContentView whose content is a
 // StackLayout of ListViewItem rows, built in order from HeaderTemplate, the items of ItemsSource as
 // arranged by DataSource (a group header row before each group), and FooterTemplate. A tap on an item
-// row (its TapGestureRecognizer) updates the selection and runs TapCommand; no drawing, no animation.
+// row (its TapGestureRecognizer) updates the selection and runs TapCommand, unless the row's ViewCell is
+// disabled; no drawing, no animation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -127,6 +128,7 @@ namespace Syncfusion.ListView.XForms
 
         public SfListView()
         {
+            Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
             Content = panel;
             DataSource = new DataSourceType();
             OnSelectedItemsReplaced(null, SelectedItems);
@@ -272,14 +274,15 @@ namespace Syncfusion.ListView.XForms
 
         void AddRow(ListViewItem row, DataTemplate template, object context)
         {
-            row.Content = CreateView(template, context, row.ItemType);
+            row.Content = CreateView(template, context, row);
             rows.Add(row);
             panel.Children.Add(row);
         }
 
-        /// <summary>The template's view for the item (a DataTemplateSelector picks per item; a ViewCell gives its View).</summary>
-        View CreateView(DataTemplate template, object context, ItemType type)
+        /// <summary>The template's view for the item (a DataTemplateSelector picks per item; a ViewCell gives its View, and its IsEnabled to the row).</summary>
+        View CreateView(DataTemplate template, object context, ListViewItem row)
         {
+            var type = row.ItemType;
             if (template is DataTemplateSelector selector) template = selector.SelectTemplate(context, this);
             if (template == null)
                 return type == ItemType.Header || type == ItemType.Footer ? null
@@ -289,6 +292,7 @@ namespace Syncfusion.ListView.XForms
                 case View view: return view;
                 case ViewCell cell:
                     if (context != null) cell.BindingContext = context;
+                    row.IsEnabled = cell.IsEnabled;
                     return cell.View;
                 case var other:
                     throw new InvalidOperationException($"SfListView templates must create a View or a ViewCell, not {other?.GetType().Name ?? "null"}.");
@@ -297,6 +301,7 @@ namespace Syncfusion.ListView.XForms
 
         void OnItemRowTapped(ListViewItem row)
         {
+            if (!row.IsEnabled) return;
             var item = row.ItemData;
             SelectByTap(item);
             var args = new ItemTappedEventArgs { ItemData = item, ItemType = ItemType.Record, Position = Point.Zero };
@@ -406,7 +411,7 @@ namespace Syncfusion.ListView.XForms
             row.IsSelected = selected;
             row.BackgroundColor = selected ? SelectionBackgroundColor : Color.Default;
             if (force || templateChanges)
-                row.Content = CreateView(selected && SelectedItemTemplate != null ? SelectedItemTemplate : ItemTemplate, row.ItemData, ItemType.Record);
+                row.Content = CreateView(selected && SelectedItemTemplate != null ? SelectedItemTemplate : ItemTemplate, row.ItemData, row);
         }
 
         void OnItemsSourceChanged(IEnumerable oldSource, IEnumerable newSource)

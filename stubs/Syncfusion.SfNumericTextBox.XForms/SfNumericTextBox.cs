@@ -45,6 +45,7 @@ namespace Syncfusion.SfNumericTextBox.XForms
 
         public SfNumericTextBox()
         {
+            Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
             Keyboard = Keyboard.Numeric;
             TextChanged += (s, e) => OnTextEdited(e.OldTextValue, e.NewTextValue);
             Completed += (s, e) => CommitAndShow();

@@ -40,7 +40,11 @@ namespace Syncfusion.SfRotator.XForms
         readonly StackLayout panel = new StackLayout { Spacing = 0, Orientation = StackOrientation.Horizontal };
         INotifyCollectionChanged observedSource;
 
-        public SfRotator() => Content = panel;
+        public SfRotator()
+        {
+            Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
+            Content = panel;
+        }
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }

@@ -109,6 +109,11 @@ public class AppStartTests
         Assert.True(menu.Shows("Disponibles 2") && menu.Shows("Recepciones 8") && menu.Shows("Post-Alerta 2") && menu.Shows("Consulta Histórica"), menu.Text);
         Assert.False(menu.Shows("Estado de Cuenta"), menu.Text);
 
+        var separator = menu.Items[menu.Number("Inicio", "row")];
+        Assert.Equal(("row", "(empty)"), (separator.Kind, separator.Text));
+        phone.Act($"tap {separator.Number}");
+        Assert.Empty(phone.Screen.Dialogs);
+
         phone.Tap("Sucursales", "row");
         Assert.Equal("Sucursales", phone.Screen.Title);
 

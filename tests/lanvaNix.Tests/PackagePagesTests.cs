@@ -70,6 +70,8 @@ public class PackagePagesTests
         screen = phone.Screen;
         Assert.False(screen.Shows("SEL-50107"), screen.Text);
         Assert.True(screen.Shows("$1,770.00"), screen.Text);
+        var cantidad = screen.Number("Cantidad", "label");
+        Assert.Equal(("1", "$1,770.00"), (screen.Items[cantidad].Text, screen.Items[cantidad + 2].Text));
 
         screen = phone.Menu("Domicilios");
         Assert.True(screen.Shows("SEL-50107") && screen.Shows("SEL-50108"), screen.Text);

@@ -80,15 +80,6 @@ namespace lanvaNix.Helpers
         }
 
         /// <summary>
-        /// Base of the beta web service URLs (BetaSyncService).
-        /// </summary>
-        public static string BetaBackendUrl
-        {
-            get => Preferences.Get(nameof(BetaBackendUrl), "https://api-beta.example/api");
-            set => Preferences.Set(nameof(BetaBackendUrl), value);
-        }
-
-        /// <summary>
         /// Connection string of the blob storage that keeps invoices and profile photos.
         /// </summary>
         public static string BlobConnectionString

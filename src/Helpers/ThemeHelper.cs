@@ -13,19 +13,13 @@ namespace lanvaNix.Helpers
     /// </summary>
     public static class ThemeHelper
     {
-        public static bool IsDark { get; private set; }
-
         /// <summary>
-        /// Theme.Default follows the system's theme. Without force, a theme already applied is left
-        /// as it is.
+        /// Theme.Default follows the system's theme.
         /// </summary>
         public static void ChangeTheme(Theme theme, bool force)
         {
             var app = (PrismApplicationBase)Application.Current;
             var dark = theme == Theme.Dark || (theme == Theme.Default && app.RequestedTheme == OSAppTheme.Dark);
-            if (!force && dark == IsDark)
-                return;
-
             var appInfo = app.Container.Resolve<IAppInfo>();
             var brand = appInfo.GetType().Name.Replace("AppInfo", string.Empty);
             var themeType = typeof(ThemeHelper).Assembly.GetType($"lanvaNix.Themes.{brand}.{(dark ? "Dark" : "Light")}Theme", throwOnError: true);
@@ -35,7 +29,6 @@ namespace lanvaNix.Helpers
             {
                 app.Resources[key] = themeResources[key];
             }
-            IsDark = dark;
 
             if (app.Resources.TryGetValue("NavBarBackgroundColor", out var barColor) && barColor is Color color)
             {

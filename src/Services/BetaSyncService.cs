@@ -39,33 +39,33 @@ namespace lanvaNix.Services
         {
             var res = new Dictionary<string, string>();
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/empresa/{EmpresaId}?code=<empresa-function-key>";
+            var reqUrl = $"https://api-beta.example/api/empresa/{EmpresaId}?code=<empresa-function-key>";
             // GetStringAsync throws HttpRequestException on a non-success status, so no status
             // check is needed on the GET calls.
             var json = await httpClient.GetStringAsync(reqUrl);
             res.Add("Empresa", json);
 
-            reqUrl = $"{Helpers.Settings.BetaBackendUrl}/sucursales/{EmpresaId}?code=<sucursales-function-key>";
+            reqUrl = $"https://api-beta.example/api/sucursales/{EmpresaId}?code=<sucursales-function-key>";
             json = await httpClient.GetStringAsync(reqUrl);
             res.Add("Sucursal", json);
 
-            reqUrl = $"{Helpers.Settings.BetaBackendUrl}/banners/{EmpresaId}?code=<banners-function-key>";
+            reqUrl = $"https://api-beta.example/api/banners/{EmpresaId}?code=<banners-function-key>";
             json = await httpClient.GetStringAsync(reqUrl);
             res.Add("Banner", json);
 
-            reqUrl = $"{Helpers.Settings.BetaBackendUrl}/noticias/{EmpresaId}?code=<noticias-function-key>";
+            reqUrl = $"https://api-beta.example/api/noticias/{EmpresaId}?code=<noticias-function-key>";
             json = await httpClient.GetStringAsync(reqUrl);
             res.Add("Noticia", json);
 
-             reqUrl = $"{Helpers.Settings.BetaBackendUrl}/preguntas/{EmpresaId}?code=<preguntas-function-key>";
+             reqUrl = $"https://api-beta.example/api/preguntas/{EmpresaId}?code=<preguntas-function-key>";
             json = await httpClient.GetStringAsync(reqUrl);
             res.Add("Pregunta", json);
 
-            reqUrl = $"{Helpers.Settings.BetaBackendUrl}/servicios/{EmpresaId}?code=<servicios-function-key>";
+            reqUrl = $"https://api-beta.example/api/servicios/{EmpresaId}?code=<servicios-function-key>";
             json = await httpClient.GetStringAsync(reqUrl);
             res.Add("Servicio", json);
 
-            reqUrl = $"{Helpers.Settings.BetaBackendUrl}/productos/{EmpresaId}?code=<productos-function-key>";
+            reqUrl = $"https://api-beta.example/api/productos/{EmpresaId}?code=<productos-function-key>";
             json = await httpClient.GetStringAsync(reqUrl);
             res.Add("Producto", json);
 
@@ -78,7 +78,7 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task<EmpresaDTO> GetEmpresaAsync()
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/empresa/{EmpresaId}?code=<empresa-function-key>";
+            var reqUrl = $"https://api-beta.example/api/empresa/{EmpresaId}?code=<empresa-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
             var res = Newtonsoft.Json.JsonConvert.DeserializeObject<EmpresaDTO>(json);
             return res;
@@ -86,7 +86,7 @@ namespace lanvaNix.Services
 
         public async Task<System.Collections.Generic.IEnumerable<SucursalDTO>> GetSucursalesAsync()
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/sucursales/{EmpresaId}?code=<sucursales-function-key>";
+            var reqUrl = $"https://api-beta.example/api/sucursales/{EmpresaId}?code=<sucursales-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
             var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<SucursalDTO>>(json);
             return res;
@@ -94,7 +94,7 @@ namespace lanvaNix.Services
 
         public async Task<System.Collections.Generic.IEnumerable<BannerDTO>> GetBannersAsync()
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/banners/{EmpresaId}?code=<banners-function-key>";
+            var reqUrl = $"https://api-beta.example/api/banners/{EmpresaId}?code=<banners-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
             var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<BannerDTO>>(json);
             return res;
@@ -102,7 +102,7 @@ namespace lanvaNix.Services
 
         public async Task<System.Collections.Generic.IEnumerable<NoticiaDTO>> GetNoticiasAsync()
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/noticias/{EmpresaId}?code=<noticias-function-key>";
+            var reqUrl = $"https://api-beta.example/api/noticias/{EmpresaId}?code=<noticias-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
             var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<NoticiaDTO>>(json);
             return res;
@@ -110,7 +110,7 @@ namespace lanvaNix.Services
 
         public async Task<System.Collections.Generic.IEnumerable<PreguntaDTO>> GetPreguntasAsync()
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/preguntas/{EmpresaId}?code=<preguntas-function-key>";
+            var reqUrl = $"https://api-beta.example/api/preguntas/{EmpresaId}?code=<preguntas-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
             var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<PreguntaDTO>>(json);
             return res;
@@ -122,7 +122,7 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task<LoginResult> GetSessionAsync(string cuenta, string clave)
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/session?code=<session-function-key>";
+            var reqUrl = "https://api-beta.example/api/session?code=<session-function-key>";
             var loginModel = new LoginModel { EmpresaId = EmpresaId, UserAccount = cuenta, Password = clave };
 
             // The body is sent as a string with StringContent's default text/plain media type; the
@@ -150,7 +150,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/recepciones?code=<recepciones-function-key>";
+            var reqUrl = $"https://api-beta.example/api/recepciones?code=<recepciones-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -182,7 +182,7 @@ namespace lanvaNix.Services
             if(!string.IsNullOrEmpty(producto))
                 calculadoraModel.Producto = producto;
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/calculadora?code=<calculadora-function-key>";
+            var reqUrl = $"https://api-beta.example/api/calculadora?code=<calculadora-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(calculadoraModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -210,7 +210,7 @@ namespace lanvaNix.Services
                 Hasta = hasta
             };
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/historia?code=<historia-function-key>";
+            var reqUrl = $"https://api-beta.example/api/historia?code=<historia-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -235,7 +235,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/prealertas?code=<prealertas-function-key>";
+            var reqUrl = $"https://api-beta.example/api/prealertas?code=<prealertas-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -250,7 +250,7 @@ namespace lanvaNix.Services
 
         public async Task SendPreAlerta(PreAlertaModel preAlertaModel)
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/prealerta?code=<prealerta-function-key>";
+            var reqUrl = $"https://api-beta.example/api/prealerta?code=<prealerta-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(preAlertaModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -268,7 +268,7 @@ namespace lanvaNix.Services
 
         public async Task SendPostAlerta(PostAlertaModel postAlertaModel)
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/postalerta?code=<postalerta-function-key>";
+            var reqUrl = $"https://api-beta.example/api/postalerta?code=<postalerta-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(postAlertaModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -289,7 +289,7 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task NotificarRetiro(NotificarRetiroModel notificarRetiroModel)
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/notificarretiro?code=<notificarretiro-function-key>";
+            var reqUrl = $"https://api-beta.example/api/notificarretiro?code=<notificarretiro-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(notificarRetiroModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -300,7 +300,7 @@ namespace lanvaNix.Services
 
         public async Task UpdateProfilePhoto(UpdateProfileModel updateProfileModel)
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/updateprofilephoto?code=<updateprofilephoto-function-key>";
+            var reqUrl = $"https://api-beta.example/api/updateprofilephoto?code=<updateprofilephoto-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(updateProfileModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -317,7 +317,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/estado?code=<estado-function-key>";
+            var reqUrl = $"https://api-beta.example/api/estado?code=<estado-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -338,7 +338,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/direccionesregistradas?code=<direccionesregistradas-function-key>";
+            var reqUrl = $"https://api-beta.example/api/direccionesregistradas?code=<direccionesregistradas-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -360,7 +360,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/tarjetasregistradas?code=<tarjetasregistradas-function-key>";
+            var reqUrl = $"https://api-beta.example/api/tarjetasregistradas?code=<tarjetasregistradas-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -385,7 +385,7 @@ namespace lanvaNix.Services
                 SessionId = sessionId
             };
 
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/urlagregartarjeta?code=<urlagregartarjeta-function-key>";
+            var reqUrl = $"https://api-beta.example/api/urlagregartarjeta?code=<urlagregartarjeta-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(recModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -400,7 +400,7 @@ namespace lanvaNix.Services
 
         public async Task<UrlResultDto> GetUrlPagoEnLineaAsync(PagoEnLineaModel pagoEnLineaModel)
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/urlpagoenlinea?code=<urlpagoenlinea-function-key>";
+            var reqUrl = $"https://api-beta.example/api/urlpagoenlinea?code=<urlpagoenlinea-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(pagoEnLineaModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -415,7 +415,7 @@ namespace lanvaNix.Services
 
         public async Task SolicitarDomicilio(SolicitarDomicilioModel solicitarDomicilioModel)
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/solicitardomicilio?code=<solicitardomicilio-function-key>";
+            var reqUrl = $"https://api-beta.example/api/solicitardomicilio?code=<solicitardomicilio-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(solicitarDomicilioModel));
             var response = await httpClient.PostAsync(reqUrl, content);
@@ -426,7 +426,7 @@ namespace lanvaNix.Services
 
         public async Task RememberPassword(UserModel userModel)
         {
-            var reqUrl = $"{Helpers.Settings.BetaBackendUrl}/rememberpassword?code=<rememberpassword-function-key>";
+            var reqUrl = $"https://api-beta.example/api/rememberpassword?code=<rememberpassword-function-key>";
 
             var content = new StringContent(JsonConvert.SerializeObject(userModel));
             var response = await httpClient.PostAsync(reqUrl, content);

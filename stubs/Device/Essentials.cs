@@ -67,23 +67,15 @@ namespace Xamarin.Essentials
 
     public static class VersionTracking
     {
-        public static void Track()
-        {
-            var builds = Preferences.Get("VersionTracking.Builds", string.Empty);
-            IsFirstLaunchForCurrentBuild = Array.IndexOf(builds.Split('|'), CurrentBuild) < 0;
-            if (IsFirstLaunchForCurrentBuild)
-                Preferences.Set("VersionTracking.Builds", builds.Length == 0 ? CurrentBuild : builds + "|" + CurrentBuild);
-        }
+        /// <summary>Keeps no history: the app only reads CurrentBuild.</summary>
+        public static void Track() { }
 
-        public static bool IsFirstLaunchForCurrentBuild { get; private set; }
         public static string CurrentBuild => Phone.AppBuild;
-        public static string CurrentVersion => Phone.AppVersion;
     }
 
     public static class AppInfo
     {
         public static string VersionString => Phone.AppVersion;
-        public static string BuildString => Phone.AppBuild;
     }
 
     public readonly struct DevicePlatform : IEquatable<DevicePlatform>
@@ -157,18 +149,11 @@ namespace Xamarin.Essentials
 
     public static class Clipboard
     {
-        static string text;
-
-        public static bool HasText => !string.IsNullOrEmpty(text);
-
         public static Task SetTextAsync(string value)
         {
-            text = value;
             Phone.Show("clipboard", value);
             return Task.CompletedTask;
         }
-
-        public static Task<string> GetTextAsync() => Task.FromResult(text);
     }
 
     public static class PhoneDialer

@@ -1,6 +1,6 @@
 // Stand-in for Syncfusion SfAvatarView (Syncfusion.Core.XForms, Syncfusion.XForms.AvatarView): a
 // ContentView showing the avatar's image (ImageSource) or, without one, the initials of AvatarName as a
-// Label (one or two letters per InitialsType). Border and shape are only stored.
+// Label (one or two letters per InitialsType). The border is only stored.
 using System;
 using System.Linq;
 using Xamarin.Forms;
@@ -10,8 +10,6 @@ namespace Syncfusion.XForms.AvatarView
     public enum ContentType { Default, Initials, AvatarCharacter, Custom, Group }
 
     public enum InitialsType { SingleCharacter, DoubleCharacter }
-
-    public enum AvatarShape { Circle, Square, Custom }
 
     public class SfAvatarView : ContentView
     {
@@ -24,13 +22,11 @@ namespace Syncfusion.XForms.AvatarView
         public static readonly BindableProperty AvatarNameProperty = Create<string>(nameof(AvatarName), null, true);
         public static readonly BindableProperty ImageSourceProperty = Create<ImageSource>(nameof(ImageSource), null, true);
         public static readonly BindableProperty InitialsColorProperty = Create(nameof(InitialsColor), Color.Default, true);
-        public static readonly BindableProperty InitialsFontSizeProperty = Create(nameof(InitialsFontSize), -1d, true);
         public static readonly BindableProperty FontAttributesProperty = Create(nameof(FontAttributes), FontAttributes.None, true);
         public static readonly BindableProperty FontFamilyProperty = Create<string>(nameof(FontFamily), null, true);
         public static readonly BindableProperty BorderWidthProperty = Create(nameof(BorderWidth), 1d);
         public static readonly BindableProperty BorderColorProperty = Create(nameof(BorderColor), Color.Default);
         public static readonly BindableProperty CornerRadiusProperty = Create(nameof(CornerRadius), new Thickness(0));
-        public static readonly BindableProperty AvatarShapeProperty = Create(nameof(AvatarShape), AvatarShape.Circle);
 
         readonly Label initials = new Label { HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center };
         readonly Image image = new Image { Aspect = Aspect.AspectFill };
@@ -46,13 +42,11 @@ namespace Syncfusion.XForms.AvatarView
         public string AvatarName { get => (string)GetValue(AvatarNameProperty); set => SetValue(AvatarNameProperty, value); }
         public ImageSource ImageSource { get => (ImageSource)GetValue(ImageSourceProperty); set => SetValue(ImageSourceProperty, value); }
         public Color InitialsColor { get => (Color)GetValue(InitialsColorProperty); set => SetValue(InitialsColorProperty, value); }
-        public double InitialsFontSize { get => (double)GetValue(InitialsFontSizeProperty); set => SetValue(InitialsFontSizeProperty, value); }
         public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }
         public string FontFamily { get => (string)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
         public double BorderWidth { get => (double)GetValue(BorderWidthProperty); set => SetValue(BorderWidthProperty, value); }
         public Color BorderColor { get => (Color)GetValue(BorderColorProperty); set => SetValue(BorderColorProperty, value); }
         public Thickness CornerRadius { get => (Thickness)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
-        public AvatarShape AvatarShape { get => (AvatarShape)GetValue(AvatarShapeProperty); set => SetValue(AvatarShapeProperty, value); }
 
         /// <summary>The letters shown for AvatarName: its first letter, or with DoubleCharacter the first letters of its first and last words.</summary>
         public string Initials
@@ -75,7 +69,6 @@ namespace Syncfusion.XForms.AvatarView
             initials.TextColor = InitialsColor;
             initials.FontAttributes = FontAttributes;
             initials.FontFamily = FontFamily;
-            if (InitialsFontSize > 0) initials.FontSize = InitialsFontSize;
             View shown = showImage ? image : (View)initials;
             if (Content != shown) Content = shown;
         }

@@ -27,31 +27,6 @@ namespace Syncfusion.ListView.XForms
         public Point Position { get; set; }
     }
 
-    public class ItemSelectionChangedEventArgs : EventArgs
-    {
-        public ItemSelectionChangedEventArgs(IList<object> added, IList<object> removed) { AddedItems = added; RemovedItems = removed; }
-        public IList<object> AddedItems { get; }
-        public IList<object> RemovedItems { get; }
-    }
-
-    public class ItemSelectionChangingEventArgs : ItemSelectionChangedEventArgs
-    {
-        public ItemSelectionChangingEventArgs(IList<object> added, IList<object> removed) : base(added, removed) { }
-        public bool Cancel { get; set; }
-    }
-
-    public class GroupExpandCollapseChangedEventArgs : EventArgs
-    {
-        public GroupExpandCollapseChangedEventArgs(GroupResult group) { Groups = new List<GroupResult> { group }; }
-        public List<GroupResult> Groups { get; }
-    }
-
-    public class GroupExpandCollapseChangingEventArgs : GroupExpandCollapseChangedEventArgs
-    {
-        public GroupExpandCollapseChangingEventArgs(GroupResult group) : base(group) { }
-        public bool Cancel { get; set; }
-    }
-
     /// <summary>
     /// One row of an SfListView: its header, a group header (ItemData is the GroupResult, also its
     /// BindingContext), an item (ItemData is the item, also its BindingContext) or its footer. Item rows
@@ -99,24 +74,14 @@ namespace Syncfusion.ListView.XForms
             propertyChanged: (b, o, n) => ((SfListView)b).OnSelectedItemsReplaced((ObservableCollection<object>)o, (ObservableCollection<object>)n),
             defaultValueCreator: b => new ObservableCollection<object>());
         public static readonly BindableProperty TapCommandProperty = Create<ICommand>(nameof(TapCommand));
-        public static readonly BindableProperty TapCommandParameterProperty = Create<object>(nameof(TapCommandParameter));
         public static readonly BindableProperty IsBusyProperty = Create<bool>(nameof(IsBusy));
-        public static readonly BindableProperty IsPullToRefreshEnabledProperty = Create<bool>(nameof(IsPullToRefreshEnabled));
         public static readonly BindableProperty IsPullToRefreshingProperty = Create<bool>(nameof(IsPullToRefreshing), false, BindingMode.TwoWay);
         public static readonly BindableProperty PullToRefreshCommandProperty = Create<ICommand>(nameof(PullToRefreshCommand));
         /// <summary>The same property as PullToRefreshCommandProperty, under the name one page uses.</summary>
         public static readonly BindableProperty PullToRequestCommandProperty = PullToRefreshCommandProperty;
-        public static readonly BindableProperty PullToRefreshCommandParameterProperty = Create<object>(nameof(PullToRefreshCommandParameter));
         public static readonly BindableProperty AutoFitModeProperty = Create(nameof(AutoFitMode), AutoFitMode.None);
         public static readonly BindableProperty SelectionBackgroundColorProperty = Create(nameof(SelectionBackgroundColor), Color.Default, changed: (b, o, n) => ((SfListView)b).UpdateRows(false));
-        public static readonly BindableProperty IsStickyHeaderProperty = Create<bool>(nameof(IsStickyHeader));
         public static readonly BindableProperty IsStickyFooterProperty = Create<bool>(nameof(IsStickyFooter));
-        public static readonly BindableProperty IsStickyGroupHeaderProperty = Create<bool>(nameof(IsStickyGroupHeader));
-        public static readonly BindableProperty ItemSizeProperty = Create(nameof(ItemSize), 40d);
-        public static readonly BindableProperty HeaderSizeProperty = Create(nameof(HeaderSize), 40d);
-        public static readonly BindableProperty FooterSizeProperty = Create(nameof(FooterSize), 40d);
-        public static readonly BindableProperty GroupHeaderSizeProperty = Create(nameof(GroupHeaderSize), 40d);
-        public static readonly BindableProperty ItemSpacingProperty = Create(nameof(ItemSpacing), new Thickness(0));
 
         readonly StackLayout panel = new StackLayout { Spacing = 0 };
         readonly List<ListViewItem> rows = new List<ListViewItem>();
@@ -146,25 +111,13 @@ namespace Syncfusion.ListView.XForms
         /// <summary>The selected items, in the order they were selected (one at most unless SelectionMode is Multiple).</summary>
         public ObservableCollection<object> SelectedItems { get => (ObservableCollection<object>)GetValue(SelectedItemsProperty); set => SetValue(SelectedItemsProperty, value); }
         public ICommand TapCommand { get => (ICommand)GetValue(TapCommandProperty); set => SetValue(TapCommandProperty, value); }
-        public object TapCommandParameter { get => GetValue(TapCommandParameterProperty); set => SetValue(TapCommandParameterProperty, value); }
         public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
-        public bool IsPullToRefreshEnabled { get => (bool)GetValue(IsPullToRefreshEnabledProperty); set => SetValue(IsPullToRefreshEnabledProperty, value); }
         public bool IsPullToRefreshing { get => (bool)GetValue(IsPullToRefreshingProperty); set => SetValue(IsPullToRefreshingProperty, value); }
         public ICommand PullToRefreshCommand { get => (ICommand)GetValue(PullToRefreshCommandProperty); set => SetValue(PullToRefreshCommandProperty, value); }
         public ICommand PullToRequestCommand { get => PullToRefreshCommand; set => PullToRefreshCommand = value; }
-        public object PullToRefreshCommandParameter { get => GetValue(PullToRefreshCommandParameterProperty); set => SetValue(PullToRefreshCommandParameterProperty, value); }
         public AutoFitMode AutoFitMode { get => (AutoFitMode)GetValue(AutoFitModeProperty); set => SetValue(AutoFitModeProperty, value); }
         public Color SelectionBackgroundColor { get => (Color)GetValue(SelectionBackgroundColorProperty); set => SetValue(SelectionBackgroundColorProperty, value); }
-        public bool IsStickyHeader { get => (bool)GetValue(IsStickyHeaderProperty); set => SetValue(IsStickyHeaderProperty, value); }
         public bool IsStickyFooter { get => (bool)GetValue(IsStickyFooterProperty); set => SetValue(IsStickyFooterProperty, value); }
-        public bool IsStickyGroupHeader { get => (bool)GetValue(IsStickyGroupHeaderProperty); set => SetValue(IsStickyGroupHeaderProperty, value); }
-        public double ItemSize { get => (double)GetValue(ItemSizeProperty); set => SetValue(ItemSizeProperty, value); }
-        public double HeaderSize { get => (double)GetValue(HeaderSizeProperty); set => SetValue(HeaderSizeProperty, value); }
-        public double FooterSize { get => (double)GetValue(FooterSizeProperty); set => SetValue(FooterSizeProperty, value); }
-        public double GroupHeaderSize { get => (double)GetValue(GroupHeaderSizeProperty); set => SetValue(GroupHeaderSizeProperty, value); }
-        public Thickness ItemSpacing { get => (Thickness)GetValue(ItemSpacingProperty); set => SetValue(ItemSpacingProperty, value); }
-        /// <summary>Stored only (sizing hint).</summary>
-        public bool PreventAutoHeightAndWidth { get; set; }
 
         /// <summary>Sorting, grouping and filtering of the items; a change of its descriptors, or RefreshFilter(), lays the list out again.</summary>
         public DataSourceType DataSource
@@ -186,35 +139,6 @@ namespace Syncfusion.ListView.XForms
             }
         }
 
-        /// <summary>The rows now shown, in order (the same views as the StackLayout's children).</summary>
-        public IReadOnlyList<ListViewItem> Rows => rows;
-
-        public event EventHandler<ItemTappedEventArgs> ItemTapped;
-        public event EventHandler<ItemSelectionChangingEventArgs> SelectionChanging;
-        public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
-        public event EventHandler<GroupExpandCollapseChangingEventArgs> GroupExpanding;
-        public event EventHandler<GroupExpandCollapseChangedEventArgs> GroupExpanded;
-        public event EventHandler<GroupExpandCollapseChangingEventArgs> GroupCollapsing;
-        public event EventHandler<GroupExpandCollapseChangedEventArgs> GroupCollapsed;
-        /// <summary>Raised when a pull to refresh starts.</summary>
-        public event EventHandler Refreshing;
-
-        /// <summary>
-        /// What a finger pulling the list down does: when IsPullToRefreshEnabled and not already
-        /// refreshing, sets IsPullToRefreshing, raises Refreshing and runs PullToRefreshCommand. The app
-        /// sets IsPullToRefreshing back to false when done. Returns whether the pull started.
-        /// </summary>
-        public bool PullToRefresh()
-        {
-            if (!IsPullToRefreshEnabled || IsPullToRefreshing) return false;
-            IsPullToRefreshing = true;
-            Refreshing?.Invoke(this, EventArgs.Empty);
-            var command = PullToRefreshCommand;
-            var parameter = PullToRefreshCommandParameter;
-            if (command?.CanExecute(parameter) == true) command.Execute(parameter);
-            return true;
-        }
-
         /// <summary>Lays the list out again from its source, templates and DataSource.</summary>
         public void RefreshView()
         {
@@ -228,7 +152,7 @@ namespace Syncfusion.ListView.XForms
                 {
                     group.IsExpand = !collapsedKeys.Contains(group.Key ?? NullKey);
                     var header = new ListViewItem(ItemType.GroupHeader, group) { BindingContext = group };
-                    if (AllowGroupExpandCollapse) header.OnTap(() => { if (group.IsExpand) CollapseGroup(group); else ExpandGroup(group); });
+                    if (AllowGroupExpandCollapse) header.OnTap(() => SetExpanded(group, !group.IsExpand));
                     AddRow(header, GroupHeaderTemplate, group);
                     if (group.IsExpand) foreach (var item in group.Items) AddItemRow(item);
                 }
@@ -240,27 +164,11 @@ namespace Syncfusion.ListView.XForms
             if (FooterTemplate != null) AddRow(new ListViewItem(ItemType.Footer, null), FooterTemplate, null);
         }
 
-        public bool ExpandGroup(GroupResult group) => SetExpanded(group, true);
-        public bool CollapseGroup(GroupResult group) => SetExpanded(group, false);
-        public void ExpandAll() { collapsedKeys.Clear(); RefreshView(); }
-        public void CollapseAll()
+        void SetExpanded(GroupResult group, bool expand)
         {
-            if (dataSource.GroupDescriptors.Count == 0) return;
-            foreach (var group in dataSource.Group(ItemsSource)) collapsedKeys.Add(group.Key ?? NullKey);
-            RefreshView();
-        }
-
-        bool SetExpanded(GroupResult group, bool expand)
-        {
-            if (group == null || group.IsExpand == expand) return false;
-            var changing = new GroupExpandCollapseChangingEventArgs(group);
-            (expand ? GroupExpanding : GroupCollapsing)?.Invoke(this, changing);
-            if (changing.Cancel) return false;
             group.IsExpand = expand;
             if (expand) collapsedKeys.Remove(group.Key ?? NullKey); else collapsedKeys.Add(group.Key ?? NullKey);
             RefreshView();
-            (expand ? GroupExpanded : GroupCollapsed)?.Invoke(this, new GroupExpandCollapseChangedEventArgs(group));
-            return true;
         }
 
         void AddItemRow(object item)
@@ -305,10 +213,8 @@ namespace Syncfusion.ListView.XForms
             var item = row.ItemData;
             SelectByTap(item);
             var args = new ItemTappedEventArgs { ItemData = item, ItemType = ItemType.Record, Position = Point.Zero };
-            ItemTapped?.Invoke(this, args);
             var command = TapCommand;
-            var parameter = TapCommandParameter ?? args;
-            if (command?.CanExecute(parameter) == true) command.Execute(parameter);
+            if (command?.CanExecute(args) == true) command.Execute(args);
         }
 
         void SelectByTap(object item)
@@ -333,9 +239,6 @@ namespace Syncfusion.ListView.XForms
 
         void ChangeSelection(IList<object> added, IList<object> removed)
         {
-            var changing = new ItemSelectionChangingEventArgs(added, removed);
-            SelectionChanging?.Invoke(this, changing);
-            if (changing.Cancel) return;
             updatingSelection = true;
             try
             {
@@ -346,7 +249,6 @@ namespace Syncfusion.ListView.XForms
             }
             finally { updatingSelection = false; }
             UpdateRows(false);
-            SelectionChanged?.Invoke(this, new ItemSelectionChangedEventArgs(added, removed));
         }
 
         void OnSelectedItemChanged(object value)

@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion SfNumericTextBox (Syncfusion.SfNumericTextBox.XForms): an Entry whose Text and
-// numeric Value are kept in sync. Typing updates Value (parsed with Culture, invariant by default; text
+// numeric Value are kept in sync. Typing updates Value (a double, parsed with the invariant culture; text
 // that is not a number is refused, decimals beyond MaximumNumberDecimalDigits are cut); a Value set by
 // code or binding, a format change, Completed or losing focus write the formatted Value to Text.
 using System;
@@ -8,16 +8,6 @@ using Xamarin.Forms;
 
 namespace Syncfusion.SfNumericTextBox.XForms
 {
-    public enum ValueChangeMode { OnKeyFocus, OnLostFocus }
-
-    public enum ParserMode { Double, Decimal }
-
-    public class ValueEventArgs : EventArgs
-    {
-        public ValueEventArgs(object value) { Value = value; }
-        public object Value { get; }
-    }
-
     public class SfNumericTextBox : Entry
     {
         static BindableProperty Create<T>(string name, T defaultValue, BindableProperty.BindingPropertyChangedDelegate changed = null) =>
@@ -25,20 +15,15 @@ namespace Syncfusion.SfNumericTextBox.XForms
 
         static void Reformat(BindableObject b, object o, object n) => ((SfNumericTextBox)b).ShowValue();
 
-        /// <summary>The number shown (a double, or a decimal with ParserMode.Decimal; null when empty and AllowNull). Binds two-way by default.</summary>
+        /// <summary>The number shown. Binds two-way by default.</summary>
         public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(object), typeof(SfNumericTextBox), 0d,
             BindingMode.TwoWay, propertyChanged: (b, o, n) => ((SfNumericTextBox)b).OnValueChanged(n));
         public static readonly BindableProperty WatermarkProperty = Create<string>(nameof(Watermark), null, (b, o, n) => ((Entry)b).Placeholder = (string)n);
-        public static readonly BindableProperty WatermarkColorProperty = Create(nameof(WatermarkColor), Color.Default, (b, o, n) => ((Entry)b).PlaceholderColor = (Color)n);
         public static readonly BindableProperty TextAlignmentProperty = Create(nameof(TextAlignment), TextAlignment.Start, (b, o, n) => ((Entry)b).HorizontalTextAlignment = (TextAlignment)n);
         public static readonly BindableProperty FormatStringProperty = Create<string>(nameof(FormatString), null, Reformat);
         public static readonly BindableProperty MaximumNumberDecimalDigitsProperty = Create(nameof(MaximumNumberDecimalDigits), 2, Reformat);
         public static readonly BindableProperty EnableGroupSeparatorProperty = Create(nameof(EnableGroupSeparator), false, Reformat);
-        public static readonly BindableProperty CultureProperty = Create<CultureInfo>(nameof(Culture), null, Reformat);
-        public static readonly BindableProperty AllowNullProperty = Create(nameof(AllowNull), false);
         public static readonly BindableProperty SelectAllOnFocusProperty = Create(nameof(SelectAllOnFocus), false);
-        public static readonly BindableProperty ValueChangeModeProperty = Create(nameof(ValueChangeMode), ValueChangeMode.OnKeyFocus);
-        public static readonly BindableProperty ParserModeProperty = Create(nameof(ParserMode), ParserMode.Double);
 
         bool syncing;
         string pendingText;
@@ -48,28 +33,21 @@ namespace Syncfusion.SfNumericTextBox.XForms
             Syncfusion.Licensing.SyncfusionLicenseProvider.CheckLicense();
             Keyboard = Keyboard.Numeric;
             TextChanged += (s, e) => OnTextEdited(e.OldTextValue, e.NewTextValue);
-            Completed += (s, e) => CommitAndShow();
-            Unfocused += (s, e) => CommitAndShow();
+            Completed += (s, e) => ShowValue();
+            Unfocused += (s, e) => ShowValue();
             Focused += (s, e) => { if (SelectAllOnFocus) { CursorPosition = 0; SelectionLength = Text?.Length ?? 0; } };
             ShowValue();
         }
 
         public object Value { get => GetValue(ValueProperty); set => SetValue(ValueProperty, value); }
         public string Watermark { get => (string)GetValue(WatermarkProperty); set => SetValue(WatermarkProperty, value); }
-        public Color WatermarkColor { get => (Color)GetValue(WatermarkColorProperty); set => SetValue(WatermarkColorProperty, value); }
         public TextAlignment TextAlignment { get => (TextAlignment)GetValue(TextAlignmentProperty); set => SetValue(TextAlignmentProperty, value); }
         public string FormatString { get => (string)GetValue(FormatStringProperty); set => SetValue(FormatStringProperty, value); }
         public int MaximumNumberDecimalDigits { get => (int)GetValue(MaximumNumberDecimalDigitsProperty); set => SetValue(MaximumNumberDecimalDigitsProperty, value); }
         public bool EnableGroupSeparator { get => (bool)GetValue(EnableGroupSeparatorProperty); set => SetValue(EnableGroupSeparatorProperty, value); }
-        public CultureInfo Culture { get => (CultureInfo)GetValue(CultureProperty); set => SetValue(CultureProperty, value); }
-        public bool AllowNull { get => (bool)GetValue(AllowNullProperty); set => SetValue(AllowNullProperty, value); }
         public bool SelectAllOnFocus { get => (bool)GetValue(SelectAllOnFocusProperty); set => SetValue(SelectAllOnFocusProperty, value); }
-        public ValueChangeMode ValueChangeMode { get => (ValueChangeMode)GetValue(ValueChangeModeProperty); set => SetValue(ValueChangeModeProperty, value); }
-        public ParserMode ParserMode { get => (ParserMode)GetValue(ParserModeProperty); set => SetValue(ParserModeProperty, value); }
 
-        public event EventHandler<ValueEventArgs> ValueChanged;
-
-        CultureInfo NumberCulture => Culture ?? CultureInfo.InvariantCulture;
+        static CultureInfo NumberCulture => CultureInfo.InvariantCulture;
 
         /// <summary>The text Value is shown as: FormatString (a bare n/c/p/f/N... gets MaximumNumberDecimalDigits decimals), group separators only with EnableGroupSeparator.</summary>
         public string FormatValue(object value)
@@ -92,12 +70,12 @@ namespace Syncfusion.SfNumericTextBox.XForms
             if (syncing) return;
             if (pendingText != null && newText == pendingText) { pendingText = null; return; }
             var text = (newText ?? string.Empty).Trim();
-            if (text.Length == 0) { if (ValueChangeMode == ValueChangeMode.OnKeyFocus) SetValueFromText(AllowNull ? null : Zero()); return; }
+            if (text.Length == 0) { SetValueFromText(0d); return; }
             if (text == "-" || text == "+" || text == NumberCulture.NumberFormat.NumberDecimalSeparator || text == "-" + NumberCulture.NumberFormat.NumberDecimalSeparator) return;
             if (!TryParse(text, out var value)) { SetText(oldText); return; }
             var cut = CutDecimals(newText);
             if (cut != newText) { SetText(cut); TryParse(cut, out value); }
-            if (ValueChangeMode == ValueChangeMode.OnKeyFocus) SetValueFromText(value);
+            SetValueFromText(value);
         }
 
         /// <summary>Text with at most MaximumNumberDecimalDigits digits after the decimal separator.</summary>
@@ -113,33 +91,12 @@ namespace Syncfusion.SfNumericTextBox.XForms
 
         bool TryParse(string text, out object value)
         {
-            const NumberStyles styles = NumberStyles.Currency;
             value = null;
-            if (ParserMode == ParserMode.Decimal)
-            {
-                if (!decimal.TryParse(text, styles, NumberCulture, out var m)) return false;
-                value = m;
-            }
-            else
-            {
-                if (!double.TryParse(text, styles, NumberCulture, out var d)) return false;
-                value = d;
-            }
+            if (!double.TryParse(text, NumberStyles.Currency, NumberCulture, out var d)) return false;
+            value = d;
             return true;
         }
 
-        object Zero() => ParserMode == ParserMode.Decimal ? (object)0m : 0d;
-
-        void CommitAndShow()
-        {
-            var text = (Text ?? string.Empty).Trim();
-            if (ValueChangeMode == ValueChangeMode.OnLostFocus)
-            {
-                if (text.Length == 0) SetValueFromText(AllowNull ? null : Zero());
-                else if (TryParse(CutDecimals(text), out var value)) SetValueFromText(value);
-            }
-            ShowValue();
-        }
 
         void SetValueFromText(object value)
         {
@@ -164,7 +121,6 @@ namespace Syncfusion.SfNumericTextBox.XForms
         void OnValueChanged(object value)
         {
             if (!syncing) ShowValue();
-            ValueChanged?.Invoke(this, new ValueEventArgs(value));
         }
     }
 }

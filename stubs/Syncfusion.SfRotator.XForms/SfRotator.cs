@@ -9,10 +9,6 @@ using Xamarin.Forms;
 namespace Syncfusion.SfRotator.XForms
 {
     public enum NavigationDirection { Horizontal, Vertical }
-    public enum NavigationStripMode { Dots, Thumbnail }
-    public enum NavigationStripPosition { Bottom, Top, Left, Right }
-    public enum NavigationButtonPosition { Start, End }
-    public enum DotsPlacement { Default, OutSide, None }
 
     public class SfRotator : ContentView
     {
@@ -21,21 +17,11 @@ namespace Syncfusion.SfRotator.XForms
 
         public static readonly BindableProperty ItemsSourceProperty = Create<IEnumerable>(nameof(ItemsSource), changed: (b, o, n) => ((SfRotator)b).OnItemsSourceChanged(n as IEnumerable));
         public static readonly BindableProperty ItemTemplateProperty = Create<DataTemplate>(nameof(ItemTemplate), changed: (b, o, n) => ((SfRotator)b).Rebuild());
-        public static readonly BindableProperty SelectedIndexProperty = Create(nameof(SelectedIndex), 0, mode: BindingMode.TwoWay);
         public static readonly BindableProperty EnableAutoPlayProperty = Create(nameof(EnableAutoPlay), false);
-        public static readonly BindableProperty EnableLoopingProperty = Create(nameof(EnableLooping), true);
         public static readonly BindableProperty EnableSwipingProperty = Create(nameof(EnableSwiping), true);
         public static readonly BindableProperty NavigationDelayProperty = Create(nameof(NavigationDelay), 2000);
         public static readonly BindableProperty NavigationDirectionProperty = Create(nameof(NavigationDirection), NavigationDirection.Horizontal,
             (b, o, n) => ((SfRotator)b).panel.Orientation = (NavigationDirection)n == NavigationDirection.Horizontal ? StackOrientation.Horizontal : StackOrientation.Vertical);
-        public static readonly BindableProperty NavigationStripModeProperty = Create(nameof(NavigationStripMode), NavigationStripMode.Dots);
-        public static readonly BindableProperty NavigationStripPositionProperty = Create(nameof(NavigationStripPosition), NavigationStripPosition.Bottom);
-        public static readonly BindableProperty NavigationButtonPositionProperty = Create(nameof(NavigationButtonPosition), NavigationButtonPosition.Start);
-        public static readonly BindableProperty DotPlacementProperty = Create(nameof(DotPlacement), DotsPlacement.Default);
-        public static readonly BindableProperty ShowNavigationButtonProperty = Create(nameof(ShowNavigationButton), false);
-        public static readonly BindableProperty SelectedDotColorProperty = Create(nameof(SelectedDotColor), Color.Default);
-        public static readonly BindableProperty UnselectedDotColorProperty = Create(nameof(UnselectedDotColor), Color.Default);
-        public static readonly BindableProperty DotsBorderColorProperty = Create(nameof(DotsBorderColor), Color.Default);
 
         readonly StackLayout panel = new StackLayout { Spacing = 0, Orientation = StackOrientation.Horizontal };
         INotifyCollectionChanged observedSource;
@@ -48,20 +34,10 @@ namespace Syncfusion.SfRotator.XForms
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
-        public int SelectedIndex { get => (int)GetValue(SelectedIndexProperty); set => SetValue(SelectedIndexProperty, value); }
         public bool EnableAutoPlay { get => (bool)GetValue(EnableAutoPlayProperty); set => SetValue(EnableAutoPlayProperty, value); }
-        public bool EnableLooping { get => (bool)GetValue(EnableLoopingProperty); set => SetValue(EnableLoopingProperty, value); }
         public bool EnableSwiping { get => (bool)GetValue(EnableSwipingProperty); set => SetValue(EnableSwipingProperty, value); }
         public int NavigationDelay { get => (int)GetValue(NavigationDelayProperty); set => SetValue(NavigationDelayProperty, value); }
         public NavigationDirection NavigationDirection { get => (NavigationDirection)GetValue(NavigationDirectionProperty); set => SetValue(NavigationDirectionProperty, value); }
-        public NavigationStripMode NavigationStripMode { get => (NavigationStripMode)GetValue(NavigationStripModeProperty); set => SetValue(NavigationStripModeProperty, value); }
-        public NavigationStripPosition NavigationStripPosition { get => (NavigationStripPosition)GetValue(NavigationStripPositionProperty); set => SetValue(NavigationStripPositionProperty, value); }
-        public NavigationButtonPosition NavigationButtonPosition { get => (NavigationButtonPosition)GetValue(NavigationButtonPositionProperty); set => SetValue(NavigationButtonPositionProperty, value); }
-        public DotsPlacement DotPlacement { get => (DotsPlacement)GetValue(DotPlacementProperty); set => SetValue(DotPlacementProperty, value); }
-        public bool ShowNavigationButton { get => (bool)GetValue(ShowNavigationButtonProperty); set => SetValue(ShowNavigationButtonProperty, value); }
-        public Color SelectedDotColor { get => (Color)GetValue(SelectedDotColorProperty); set => SetValue(SelectedDotColorProperty, value); }
-        public Color UnselectedDotColor { get => (Color)GetValue(UnselectedDotColorProperty); set => SetValue(UnselectedDotColorProperty, value); }
-        public Color DotsBorderColor { get => (Color)GetValue(DotsBorderColorProperty); set => SetValue(DotsBorderColorProperty, value); }
 
         void OnItemsSourceChanged(IEnumerable source)
         {

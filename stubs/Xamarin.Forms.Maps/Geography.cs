@@ -27,26 +27,13 @@ namespace Xamarin.Forms.Maps
     public struct Distance : IEquatable<Distance>
     {
         internal const double EarthRadiusKm = 6371.0;
-        const double MetersPerMile = 1609.344;
 
         public Distance(double meters) { Meters = meters; }
 
         public double Meters { get; }
         public double Kilometers => Meters / 1000d;
-        public double Miles => Meters / MetersPerMile;
 
-        public static Distance FromMeters(double meters) => new Distance(meters);
         public static Distance FromKilometers(double kilometers) => new Distance(kilometers * 1000d);
-        public static Distance FromMiles(double miles) => new Distance(miles * MetersPerMile);
-
-        /// <summary>Great-circle distance (haversine).</summary>
-        public static Distance BetweenPositions(Position from, Position to)
-        {
-            double Rad(double degrees) => degrees * Math.PI / 180d;
-            double dLat = Rad(to.Latitude - from.Latitude), dLon = Rad(to.Longitude - from.Longitude);
-            double h = Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos(Rad(from.Latitude)) * Math.Cos(Rad(to.Latitude)) * Math.Pow(Math.Sin(dLon / 2), 2);
-            return FromKilometers(2 * EarthRadiusKm * Math.Asin(Math.Min(1d, Math.Sqrt(h))));
-        }
 
         public bool Equals(Distance other) => Meters.Equals(other.Meters);
         public override bool Equals(object obj) => obj is Distance other && Equals(other);
@@ -73,9 +60,6 @@ namespace Xamarin.Forms.Maps
         public double LatitudeDegrees { get; }
         public double LongitudeDegrees { get; }
 
-        /// <summary>Half the smaller side of the region.</summary>
-        public Distance Radius => Distance.FromKilometers(Math.Min(LatitudeDegrees * KmPerDegree, LongitudeDegrees * KmPerDegree * CosLatitude(Center)) / 2d);
-
         /// <summary>The region centred on center whose smaller half-side is radius.</summary>
         public static MapSpan FromCenterAndRadius(Position center, Distance radius)
         {
@@ -83,9 +67,6 @@ namespace Xamarin.Forms.Maps
             double cos = CosLatitude(center);
             return new MapSpan(center, latitudeDegrees, cos < 1e-9 ? 180d : latitudeDegrees / cos);
         }
-
-        /// <summary>The same centre, with the extent divided by zoomFactor (above 1 zooms in).</summary>
-        public MapSpan WithZoom(double zoomFactor) => new MapSpan(Center, LatitudeDegrees / zoomFactor, LongitudeDegrees / zoomFactor);
 
         static double CosLatitude(Position p) => Math.Cos(p.Latitude * Math.PI / 180d);
 

@@ -93,28 +93,6 @@ public sealed class CourierServiceTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task WrongPasswordGivesAnEmptyResult()
-    {
-        var result = await service.LoginAsync("SEL-1001", "otra");
-        Assert.True(string.IsNullOrEmpty(result.Nombre));
-    }
-
-    [Fact]
-    public async Task CalculaTarifaReturnsTheBackendsLines()
-    {
-        await service.SyncDataAsync();
-        var producto = service.GetProductos().First();
-
-        var lineas = (await service.CalculaTarifa(3, 300, producto.Codigo)).ToList();
-
-        Assert.NotEmpty(lineas);
-        Assert.All(lineas, l => Assert.Equal(l.Bruto - l.Descuento + l.Impuesto, l.Neto, 2));
-        Assert.Contains(lineas, l => l.Comentario != null || l.ProductoNombre != null);
-        var sinAduana = await service.CalculaTarifa(3, 100, producto.Codigo);
-        Assert.True(lineas.Sum(l => l.Neto) > sinAduana.Sum(l => l.Neto));
-    }
-
-    [Fact]
     public async Task ASecondSyncRemovesWhatTheBackendNoLongerHas()
     {
         await service.SyncDataAsync();

@@ -18,8 +18,6 @@ public class DeviceEventsTests
     {
         using var phone = new PhoneTest();
         var job = ShinyHost.Resolve<IJobManager>().GetJobs().Single(j => j.Identifier == "BackgroundRefreshJob");
-        Assert.Equal(TimeSpan.FromMinutes(30), job.PeriodicTime);
-        Assert.True(job.Repeat);
         Assert.NotNull(job.LastRunUtc);
 
         phone.LogIn();

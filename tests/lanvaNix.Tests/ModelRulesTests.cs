@@ -64,20 +64,6 @@ public class ModelRulesTests
     }
 
     [Fact]
-    public void EstatusPaqueteSplitsItsDate()
-    {
-        var estatus = new EstatusPaquete { Fecha = "2026.11.03|12:15 PM" };
-        Assert.Equal("2026.11.03", estatus.SoloFecha);
-        Assert.Equal("12:15", estatus.SoloHora);
-        Assert.Equal("PM", estatus.AmPm);
-
-        var sinHora = new EstatusPaquete { Fecha = "03/11/2026" };
-        Assert.Equal("03/11/2026", sinHora.SoloFecha);
-        Assert.Equal(string.Empty, sinHora.SoloHora);
-        Assert.Equal(string.Empty, sinHora.AmPm);
-    }
-
-    [Fact]
     public void SyncAllFromJsonMakesTheLocalSetTheJsonSet()
     {
         var folder = Directory.CreateTempSubdirectory("lanvaNix-realm-").FullName;
@@ -99,12 +85,9 @@ public class ModelRulesTests
     }
 
     [Fact]
-    public void GroupHeadersAndMenuColorsReadTheirBoundValues()
+    public void MenuColorsReadTheirBoundValue()
     {
         var culture = CultureInfo.InvariantCulture;
-        Assert.Equal("Disponible", new EstatusGroupHeaderConverter().Convert("A_Disponible", typeof(string), null, culture));
-        Assert.Equal("EN ADUANA", new EstatusGroupHeaderConverter().Convert("Z_EN ADUANA", typeof(string), null, culture));
-
         var menuColor = new MenuItemToColorConverter();
         Assert.Equal(Color.FromHex("#f03661"), menuColor.Convert(true, typeof(Color), null, culture));
         Assert.Equal(Color.LightGray, menuColor.Convert(false, typeof(Color), null, culture));

@@ -16,8 +16,8 @@ namespace Syncfusion.XForms.EffectsView
 
     public class SfEffectsView : ContentView
     {
-        static BindableProperty Create<T>(string name, T defaultValue = default, BindingMode mode = BindingMode.OneWay) =>
-            BindableProperty.Create(name, typeof(T), typeof(SfEffectsView), defaultValue, mode);
+        static BindableProperty Create<T>(string name, T defaultValue = default) =>
+            BindableProperty.Create(name, typeof(T), typeof(SfEffectsView), defaultValue);
 
         public static readonly BindableProperty TouchDownEffectsProperty = Create(nameof(TouchDownEffects), SfEffects.Ripple);
         public static readonly BindableProperty AutoResetEffectProperty = Create(nameof(AutoResetEffect), AutoResetEffects.None);
@@ -47,11 +47,9 @@ namespace Syncfusion.XForms.EffectsView
         public void ApplyEffects(SfEffects effects = SfEffects.Ripple, RippleStartPosition rippleStartPosition = RippleStartPosition.Default,
                                  Point? rippleStartPoint = null, bool repeat = false) { }
 
-        void OnTouch() => Execute(TouchUpCommand, null);
-
-        static void Execute(ICommand command, object parameter)
+        void OnTouch()
         {
-            if (command?.CanExecute(parameter) == true) command.Execute(parameter);
+            if (TouchUpCommand?.CanExecute(null) == true) TouchUpCommand.Execute(null);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Syncfusion.SfNumericTextBox.XForms
 
         /// <summary>The number shown. Binds two-way by default.</summary>
         public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(object), typeof(SfNumericTextBox), 0d,
-            BindingMode.TwoWay, propertyChanged: (b, o, n) => ((SfNumericTextBox)b).OnValueChanged(n));
+            BindingMode.TwoWay, propertyChanged: (b, o, n) => ((SfNumericTextBox)b).OnValueChanged());
         public static readonly BindableProperty WatermarkProperty = Create<string>(nameof(Watermark), null, (b, o, n) => ((Entry)b).Placeholder = (string)n);
         public static readonly BindableProperty TextAlignmentProperty = Create(nameof(TextAlignment), TextAlignment.Start, (b, o, n) => ((Entry)b).HorizontalTextAlignment = (TextAlignment)n);
         public static readonly BindableProperty FormatStringProperty = Create<string>(nameof(FormatString), null, Reformat);
@@ -118,7 +118,7 @@ namespace Syncfusion.SfNumericTextBox.XForms
 
         void ShowValue() => SetText(FormatValue(Value));
 
-        void OnValueChanged(object value)
+        void OnValueChanged()
         {
             if (!syncing) ShowValue();
         }

@@ -12,8 +12,8 @@ namespace Syncfusion.SfRotator.XForms
 
     public class SfRotator : ContentView
     {
-        static BindableProperty Create<T>(string name, T defaultValue = default, BindableProperty.BindingPropertyChangedDelegate changed = null, BindingMode mode = BindingMode.OneWay) =>
-            BindableProperty.Create(name, typeof(T), typeof(SfRotator), defaultValue, mode, propertyChanged: changed);
+        static BindableProperty Create<T>(string name, T defaultValue = default, BindableProperty.BindingPropertyChangedDelegate changed = null) =>
+            BindableProperty.Create(name, typeof(T), typeof(SfRotator), defaultValue, propertyChanged: changed);
 
         public static readonly BindableProperty ItemsSourceProperty = Create<IEnumerable>(nameof(ItemsSource), changed: (b, o, n) => ((SfRotator)b).OnItemsSourceChanged(n as IEnumerable));
         public static readonly BindableProperty ItemTemplateProperty = Create<DataTemplate>(nameof(ItemTemplate), changed: (b, o, n) => ((SfRotator)b).Rebuild());

@@ -114,7 +114,7 @@ namespace lanvaNix
             themeVariables.Add("SystemPurple", Color.FromHex("#AF52DE"));
             themeVariables.Add("SystemRed", Color.FromHex("#FF3B30"));
             themeVariables.Add("SystemTeal", Color.FromHex("#5AC8FA"));
-            themeVariables.Add("SystemYellow", Color.FromHex("#5AC8FA"));
+            themeVariables.Add("SystemYellow", Color.FromHex("#FFCC00"));
             themeVariables.Add("SystemGray", Color.FromHex("#8E8E93"));
             themeVariables.Add("SystemGray2", Color.FromHex("#AEAEB2"));
             themeVariables.Add("SystemGray3", Color.FromHex("#C7C7CC"));

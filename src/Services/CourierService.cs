@@ -345,7 +345,7 @@ namespace lanvaNix.Services
                                         }
 
                                         // El texto del ampm no se puede sacar por Sort/Orderby en queries, fue necesario pre-calcular.
-                                        if (hist.AmPm == "PM" && hist.SoloHora.Replace(" ", string.Empty).StartsWith("12"))
+                                        if (hist.SoloHora.Replace(" ", string.Empty).StartsWith("12"))
                                         {
                                             hist.SortString = $"{hist.SoloFecha} {hist.AmPm} AA_{hist.SoloHora}";
                                         }

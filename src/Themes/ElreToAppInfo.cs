@@ -17,7 +17,7 @@ namespace lanvaNix.Themes
         /// Manifest names include the namespace and folder prefix plus the file extension.
         /// </summary>
         public string LogoResourceName => "lanvaNix.Resources.Images.logo_elreto.png";
-        public string CarnetResourceName => "lanvaNix.Resources.Images.carnet_elretopng";
+        public string CarnetResourceName => "lanvaNix.Resources.Images.carnet_elreto.png";
 
         public string LoginImageResourceName => "";
         public bool ShowEstadoDeCuenta => false;

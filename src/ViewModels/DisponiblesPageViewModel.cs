@@ -69,7 +69,9 @@ namespace lanvaNix.ViewModels
             this.ShowProfileCommand = new DelegateCommand(() => { this.navigationService.NavigateAsync("PerfilPage"); });
             OnNewDataFetched = new Action(() =>
             {
+                this.Disponibles.CollectionChanged -= Disponibles_CollectionChanged;
                 this.Disponibles = courierService.GetDisponibles();
+                this.Disponibles.CollectionChanged += Disponibles_CollectionChanged;
                 base.RaisePropertyChanged("Disponibles");
             });
 
@@ -217,7 +219,7 @@ namespace lanvaNix.ViewModels
                         else
                         {
                             await pageDialogService.DisplayAlertAsync(_._("Aviso"), _._("Para notificar retiro debe estar físicamente en su sucursal de retiro") +
-                                " '" + mainSuc.Nombre + ".' Y tener habilitado el permiso de localización.", _._("Aceptar"));
+                                " '" + mainSuc?.Nombre + ".' Y tener habilitado el permiso de localización.", _._("Aceptar"));
                         }
                     }
                 }

@@ -33,7 +33,9 @@ namespace lanvaNix.ViewModels
 
             OnNewDataFetched = new Action(() =>
             {
+                this.Domicilios.CollectionChanged -= Domicilios_CollectionChanged;
                 this.Domicilios = courierService.GetDomicilios();
+                this.Domicilios.CollectionChanged += Domicilios_CollectionChanged;
                 base.RaisePropertyChanged("Domicilios");
             });
 

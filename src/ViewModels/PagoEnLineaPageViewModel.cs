@@ -139,11 +139,7 @@ namespace lanvaNix.ViewModels
 
                 Direcciones = new ObservableCollection<DireccionRegistradaDto>(direcciones);
 
-                Direcciones.Add(direcciones.FirstOrDefault());
-
                 Tarjetas = new ObservableCollection<TarjetaRegistradaDto>(tarjetas);
-
-                Tarjetas.Add(tarjetas.FirstOrDefault());
 
                 // Total is the sum of ValorNeto over all available packages. For example, 10.5 and
                 // 4.5 give 15.

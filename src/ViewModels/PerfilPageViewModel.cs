@@ -79,7 +79,7 @@ namespace lanvaNix.ViewModels
                 return;
             }
 
-            Device.BeginInvokeOnMainThread(async () =>
+            await Device.InvokeOnMainThreadAsync(async () =>
             {
                 MediaFile mediaFile = null; 
                 if (result == StringResources.SeleccionarImagen)
@@ -114,9 +114,11 @@ namespace lanvaNix.ViewModels
                 });
 
                 byte[] imageData;
+                using (mediaFile)
                 using (MemoryStream ms = new MemoryStream())
+                using (Stream picked = mediaFile.GetStream())
                 {
-                    mediaFile.GetStream().CopyTo(ms);
+                    picked.CopyTo(ms);
                     imageData = ms.ToArray();
                 }
 

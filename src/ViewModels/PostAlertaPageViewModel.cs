@@ -123,7 +123,7 @@ namespace lanvaNix.ViewModels
         {
             string connectionString = Settings.BlobConnectionString;
             BlobContainerClient container = new BlobContainerClient(connectionString, "lanvanix");
-            string fileName = Guid.NewGuid().ToString("D") + ".jpg";
+            string fileName = Guid.NewGuid().ToString("D") + (UsingFile ? Path.GetExtension(FileData.FileName) : ".jpg");
             MemoryStream stream = new MemoryStream(binData);
             var response = await container.UploadBlobAsync(fileName, stream);
 
@@ -160,7 +160,7 @@ namespace lanvaNix.ViewModels
                     return;
                 }
 
-                Device.BeginInvokeOnMainThread(async () =>
+                await Device.InvokeOnMainThreadAsync(async () =>
                 {
                     Plugin.Media.Abstractions.MediaFile mediaFile = null;
                     if (result == StringResources.SeleccionarImagen)
@@ -188,10 +188,12 @@ namespace lanvaNix.ViewModels
                     });
 
                     using (MemoryStream ms = new MemoryStream())
+                    using (Stream picked = mediaFile.GetStream())
                     {
-                        mediaFile.GetStream().CopyTo(ms);
+                        picked.CopyTo(ms);
                         imageData = ms.ToArray();
                     };
+                    FileData = null;
                     IsNew = false;
                     RaisePropertyChanged("IsNew");
                     RaisePropertyChanged("ImageSource");

@@ -192,7 +192,7 @@ namespace lanvaNix.Views
             var menuList = new SfListView
             {
                 ItemTemplate = menuTemplateSelector,
-                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple,
+                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Single,
                 BackgroundColor = Color.Transparent,
                 AutoFitMode = AutoFitMode.DynamicHeight
             };

@@ -17,7 +17,7 @@ namespace lanvaNix.Views
             listView.GroupHeaderTemplate = CreateGroupHeaderTemplate();
             listView.ItemTemplate = new DataTemplate(new RecepcionItemTemplate().LoadDataTemplate);
 
-            listView.PullToRequestCommand = new Command(async () =>
+            listView.PullToRefreshCommand = new Command(async () =>
             {
                 listView.IsPullToRefreshing = true;
 

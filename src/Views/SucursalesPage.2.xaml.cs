@@ -63,9 +63,7 @@ namespace lanvaNix.Views
                 // Every icon label reads the "IconLabel" style through the indexer, which throws
                 // if the key is missing from the application resources.
                 Label MarkerLabel = new Label() { Style = (Style)App.Current.Resources["IconLabel"], FontSize = 10, VerticalOptions = LayoutOptions.Center };
-                // This resource key differs from "PrimaryColor" used elsewhere. A dynamic resource
-                // whose key is absent leaves the property at its default.
-                MarkerLabel.SetDynamicResource(Label.TextColorProperty, "PirmaryColor");
+                MarkerLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryColor");
                 MarkerLabel.SetBinding(Label.TextProperty, new Binding("FavIcon"));
                 grid.Children.Add(MarkerLabel);
 

@@ -77,8 +77,6 @@ namespace Syncfusion.ListView.XForms
         public static readonly BindableProperty IsBusyProperty = Create<bool>(nameof(IsBusy));
         public static readonly BindableProperty IsPullToRefreshingProperty = Create<bool>(nameof(IsPullToRefreshing), false, BindingMode.TwoWay);
         public static readonly BindableProperty PullToRefreshCommandProperty = Create<ICommand>(nameof(PullToRefreshCommand));
-        /// <summary>The same property as PullToRefreshCommandProperty, under the name one page uses.</summary>
-        public static readonly BindableProperty PullToRequestCommandProperty = PullToRefreshCommandProperty;
         public static readonly BindableProperty AutoFitModeProperty = Create(nameof(AutoFitMode), AutoFitMode.None);
         public static readonly BindableProperty SelectionBackgroundColorProperty = Create(nameof(SelectionBackgroundColor), Color.Default, changed: (b, o, n) => ((SfListView)b).UpdateRows(false));
         public static readonly BindableProperty IsStickyFooterProperty = Create<bool>(nameof(IsStickyFooter));
@@ -114,7 +112,6 @@ namespace Syncfusion.ListView.XForms
         public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
         public bool IsPullToRefreshing { get => (bool)GetValue(IsPullToRefreshingProperty); set => SetValue(IsPullToRefreshingProperty, value); }
         public ICommand PullToRefreshCommand { get => (ICommand)GetValue(PullToRefreshCommandProperty); set => SetValue(PullToRefreshCommandProperty, value); }
-        public ICommand PullToRequestCommand { get => PullToRefreshCommand; set => PullToRefreshCommand = value; }
         public AutoFitMode AutoFitMode { get => (AutoFitMode)GetValue(AutoFitModeProperty); set => SetValue(AutoFitModeProperty, value); }
         public Color SelectionBackgroundColor { get => (Color)GetValue(SelectionBackgroundColorProperty); set => SetValue(SelectionBackgroundColorProperty, value); }
         public bool IsStickyFooter { get => (bool)GetValue(IsStickyFooterProperty); set => SetValue(IsStickyFooterProperty, value); }

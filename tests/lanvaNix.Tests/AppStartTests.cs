@@ -116,6 +116,9 @@ public class AppStartTests
 
         phone.Tap("Sucursales", "row");
         Assert.Equal("Sucursales", phone.Screen.Title);
+        phone.Menu("Inicio");
+        var master = ((Xamarin.Forms.FlyoutPage)Xamarin.Forms.Application.Current.MainPage).Flyout;
+        Assert.Single(Tree(master).OfType<Syncfusion.ListView.XForms.SfListView>().Single().SelectedItems);
 
         phone.Act("menu");
         phone.Tap("SEL-1001", "row");
@@ -133,6 +136,22 @@ public class AppStartTests
         phone.Tap("SEL-1001", "row");
         phone.Answer("Cerrar Sesión");
         Assert.True(phone.Screen.Shows("Iniciar Sesión"), phone.Screen.Text);
+        Assert.NotEqual("Recepciones", phone.Act("shortcut ShowRecepcionesAction").Title);
         Assert.Equal("selnedor", string.Join(",", ((Shiny.Push.PushManager)Shiny.ShinyHost.Resolve<Shiny.Push.IPushManager>()).RegisteredTags));
+    }
+
+    static IEnumerable<Xamarin.Forms.Element> Tree(Xamarin.Forms.Element element) =>
+        element.LogicalChildren.SelectMany(Tree).Prepend(element);
+
+    [Fact]
+    public void EveryBrandsImagesAreEmbedded()
+    {
+        var app = typeof(App).Assembly;
+        var brands = app.GetTypes().Where(t => typeof(lanvaNix.Interfaces.IAppInfo).IsAssignableFrom(t) && !t.IsInterface);
+        foreach (var brand in brands.Select(t => (lanvaNix.Interfaces.IAppInfo)Activator.CreateInstance(t)))
+        {
+            Assert.Contains(brand.LogoResourceName, app.GetManifestResourceNames());
+            Assert.Contains(brand.CarnetResourceName, app.GetManifestResourceNames());
+        }
     }
 }

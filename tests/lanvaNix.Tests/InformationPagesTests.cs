@@ -63,6 +63,8 @@ public class InformationPagesTests
 
         Assert.Equal("Pago en Línea", screen.Title);
         Assert.True(screen.Shows("Av. 27 de Febrero 329") && screen.Shows("************1111") && screen.Shows("19.53"), screen.Text);
+        Assert.Single(screen.Items, i => i.Text.Contains("Rafael Augusto Sánchez 86"));
+        Assert.Single(screen.Items, i => i.Text.Contains("************4444"));
 
         phone.Tap("Agregar Tarjeta", "button");
         Assert.Contains(phone.Screen.Events, e => e.Kind == "url" && e.Text.StartsWith("https://pagos.prinelio.example/tarjetas/agregar?cuenta=PRI-2001"));

@@ -15,6 +15,13 @@ public class PackagePagesTests
         return path;
     }
 
+    static string DocumentFile()
+    {
+        var path = Path.Combine(Directory.CreateTempSubdirectory("lanvaNix-file-").FullName, "factura.pdf");
+        File.WriteAllText(path, "%PDF-1.4");
+        return path;
+    }
+
     [Fact]
     public void RecepcionesAreGroupedByStatusAndOpenTheirPackages()
     {
@@ -116,9 +123,13 @@ public class PackagePagesTests
         phone.Answer("Aceptar");
 
         phone.Type("Monto USD", "450");
-        phone.Act("file " + ImageFile());
+        phone.Act("file " + DocumentFile());
         phone.Tap("noimage.png", "row");
+        phone.Answer("Adjuntar Archivo");
+        phone.Act("file " + ImageFile());
+        phone.Tap("factura.pdf", "row");
         phone.Answer("Seleccionar Imagen");
+        Assert.False(phone.Screen.Shows("factura.pdf"), phone.Screen.Text);
         phone.Tap("Enviar", "toolbar");
         Assert.Contains("Seguro que desea enviar esta Post-Alerta?", phone.Screen.Dialogs.Single());
         phone.Answer("Si");
@@ -128,6 +139,7 @@ public class PackagePagesTests
         var recepcion = phone.Backend.Store.FindUser("51f1ac99-898e-46d3-9cd9-b6639addb1bf", "SEL-1001").Recepciones.Single(r => r.RecepcionID == "SEL-50103");
         Assert.False(recepcion.Retenido);
         Assert.StartsWith("http://127.0.0.1:10000/devstoreaccount1/lanvanix/", recepcion.FotoFacturaUrl);
+        Assert.EndsWith(".jpg", recepcion.FotoFacturaUrl);
         Assert.Equal("Sin Factura", phone.Screen.Title);
         Assert.False(phone.Screen.Shows("SEL-50103"), phone.Screen.Text);
         Assert.True(phone.Screen.Shows("SEL-50101"), phone.Screen.Text);
@@ -153,10 +165,10 @@ public class PackagePagesTests
         phone.Answer("Aceptar");
         phone.Type("Contenido", "Audífonos");
 
-        phone.Act("file " + ImageFile());
+        phone.Act("file " + DocumentFile());
         phone.Tap("noimage.png", "row");
         phone.Answer("Adjuntar Archivo");
-        Assert.True(phone.Screen.Shows("factura.png"), phone.Screen.Text);
+        Assert.True(phone.Screen.Shows("factura.pdf"), phone.Screen.Text);
         phone.Tap("Enviar", "toolbar");
         Assert.Contains("Seguro que desea enviar esta Pre-Alerta?", phone.Screen.Dialogs.Single());
         phone.Answer("Si");
@@ -166,6 +178,7 @@ public class PackagePagesTests
         Assert.Equal("Ups", preAlerta.TransportistaID, ignoreCase: true);
         Assert.Equal(75.5, preAlerta.FOB);
         Assert.Equal("Audífonos", preAlerta.Contenido);
+        Assert.EndsWith(".pdf", preAlerta.FacturaUrl);
     }
 
     [Fact]
@@ -179,6 +192,15 @@ public class PackagePagesTests
         var screen = phone.Screen;
         Assert.Equal("Perfil", screen.Title);
         Assert.True(screen.Shows("carnet_selnedor.png") && screen.Shows("María Fernández") && screen.Shows("Selnedor Piantini"), screen.Text);
+
+        lanvaNix.Helpers.Settings.BlobConnectionString = "AccountName=none";
+        phone.Act("file " + ImageFile());
+        phone.Tap("Agregar Foto Perfil", "toolbar");
+        phone.Answer("Seleccionar Imagen");
+        Assert.Contains("No valid combination of account information", phone.Screen.Dialogs.Single());
+        Assert.DoesNotContain(phone.Screen.Events, e => e.Kind == "crash");
+        phone.Answer("Aceptar");
+        lanvaNix.Helpers.Settings.BlobConnectionString = Storage;
 
         phone.Act("file " + ImageFile());
         phone.Tap("Agregar Foto Perfil", "toolbar");

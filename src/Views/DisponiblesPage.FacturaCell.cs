@@ -75,10 +75,10 @@ namespace lanvaNix.Views
             grid.Children.Add(enviadoPorLabel, 0, 3);
 
             var seleccionLayout = new StackLayout { Padding = new Thickness(0) };
-            // The source is rootElement so the binding reads the page's view model rather than the
+            // The source is the page so the binding reads the page's view model rather than the
             // Factura the cell is bound to.
             seleccionLayout.SetBinding(VisualElement.IsVisibleProperty,
-                new Binding("BindingContext.FacturaSelected", source: rootElement));
+                new Binding("BindingContext.FacturaSelected", source: this));
 
             // The icon style is looked up in the page resources first, then in the application
             // resources. If neither has "IconLabel", the label keeps the default style.
@@ -109,7 +109,7 @@ namespace lanvaNix.Views
             };
             seleccionCheckBox.SetDynamicResource(CheckBox.ColorProperty, "PrimaryColor");
             seleccionCheckBox.SetBinding(VisualElement.IsVisibleProperty,
-                new Binding("BindingContext.DomicilioEnabled", source: rootElement));
+                new Binding("BindingContext.DomicilioEnabled", source: this));
             // IsChecked binds two-way by default, so ticking the box writes back to the item's
             // Selected value.
             seleccionCheckBox.SetBinding(CheckBox.IsCheckedProperty, "Selected");

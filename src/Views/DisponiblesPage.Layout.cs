@@ -4,7 +4,6 @@ namespace lanvaNix.Views
 {
 	public partial class DisponiblesPage : ContentPage
 	{
-		private DisponiblesPage rootElement;
 		private Syncfusion.ListView.XForms.SfListView listView;
 
 		/// <summary>
@@ -12,9 +11,6 @@ namespace lanvaNix.Views
 		/// </summary>
 		private sealed class HeaderTemplateLoader
 		{
-			internal object[] parentValues;
-			internal DisponiblesPage root;
-
 			internal object LoadDataTemplate() => new DisponiblesHeader();
 		}
 
@@ -23,7 +19,6 @@ namespace lanvaNix.Views
 		/// </summary>
 		private sealed class ItemTemplateLoader
 		{
-			internal object[] parentValues;
 			internal DisponiblesPage root;
 
 			internal object LoadDataTemplate() => root.CreateFacturaCell();
@@ -34,8 +29,6 @@ namespace lanvaNix.Views
 		/// </summary>
 		private void InitializeComponent()
 		{
-			rootElement = this;
-
 			this.SetBinding(Page.TitleProperty, "Title");
 			this.SetBinding(Page.IsBusyProperty, "IsBusy");
 			SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
@@ -175,13 +168,10 @@ namespace lanvaNix.Views
 
 			HeaderTemplateLoader headerTemplateLoader = new HeaderTemplateLoader();
 			DataTemplate headerTemplate = new DataTemplate(headerTemplateLoader.LoadDataTemplate);
-			headerTemplateLoader.parentValues = new object[] { headerTemplate, listView, frame, mainGrid, this };
-			headerTemplateLoader.root = this;
 			listView.HeaderTemplate = headerTemplate;
 
 			ItemTemplateLoader itemTemplateLoader = new ItemTemplateLoader();
 			DataTemplate itemTemplate = new DataTemplate(itemTemplateLoader.LoadDataTemplate);
-			itemTemplateLoader.parentValues = new object[] { itemTemplate, listView, frame, mainGrid, this };
 			itemTemplateLoader.root = this;
 			listView.ItemTemplate = itemTemplate;
 

@@ -120,12 +120,12 @@ namespace lanvaNix.Views
             menuGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             menuGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            menuGrid.Children.Add(CreateMenuButton("Rastrear Paquete", "ShowRastreoCommand", "\uF02A", 0, 0));
+            menuGrid.Children.Add(CreateMenuButton("Rastrear Paquete", "ShowRastreoCommand", Helpers.Icon.FABarcode, 0, 0));
             menuGrid.Children.Add(CreateSeparator(0));
-            menuGrid.Children.Add(CreateMenuButton("Sucursales", "ShowSucursalesCommand", "\uF0F7", 0, 2));
-            menuGrid.Children.Add(CreateMenuButton("Calcular Envío", "ShowCalculatorCommand", "\uF1EC", 1, 0));
+            menuGrid.Children.Add(CreateMenuButton("Sucursales", "ShowSucursalesCommand", Helpers.Icon.FABuildingO, 0, 2));
+            menuGrid.Children.Add(CreateMenuButton("Calcular Envío", "ShowCalculatorCommand", Helpers.Icon.FACalculator, 1, 0));
             menuGrid.Children.Add(CreateSeparator(1));
-            menuGrid.Children.Add(CreateMenuButton("Servicios", "ShowServiciosCommand", "\uF2B5", 1, 2));
+            menuGrid.Children.Add(CreateMenuButton("Servicios", "ShowServiciosCommand", Helpers.Icon.FAHandshakeO, 1, 2));
             menuGrid.Children.Add(CreateMenuButton("Solicitar Cuenta", "CreateAccountCommand", "\uF234", 2, 0));
             menuGrid.Children.Add(CreateSeparator(2));
             menuGrid.Children.Add(CreateMenuButton("Inicio", "LoginAsGuestCommand", "\uF1EA", 2, 2));

@@ -12,7 +12,7 @@ namespace lanvaNix.Views
     public partial class MainPage : ContentPage
     {
 
-        private object LoadDataTemplate()
+        private object LoadBannerTemplate()
         {
             var image = new Image
             {

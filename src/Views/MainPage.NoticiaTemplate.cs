@@ -4,7 +4,7 @@ namespace lanvaNix.Views
 
 	public partial class MainPage : ContentPage
 	{
-		private sealed partial class v
+		private sealed partial class NoticiaItemTemplate
 		{
 			internal object LoadDataTemplate ()
 			{

@@ -14,8 +14,8 @@ namespace lanvaNix.Views
             this.InitializeComponent();
 
             // Noticias en su propia plantilla; el carrusel muestra la imagen de cada banner.
-            listView.ItemTemplate = new DataTemplate(new v().LoadDataTemplate);
-            bannerRotator.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            listView.ItemTemplate = new DataTemplate(new NoticiaItemTemplate().LoadDataTemplate);
+            bannerRotator.ItemTemplate = new DataTemplate(LoadBannerTemplate);
         }
     }
 }

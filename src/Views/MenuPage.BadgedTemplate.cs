@@ -8,7 +8,7 @@ namespace lanvaNix.Views
         /// Builds one menu row: icon, title and count badge in a 1:8:1 star grid, so the title
         /// takes 80% of the width. Returned as object so it can serve as a DataTemplate factory.
         /// </summary>
-        internal object LoadDataTemplate()
+        internal object CreateBadgedMenuItemCell()
         {
             var grid = new Grid
             {

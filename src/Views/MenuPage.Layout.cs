@@ -13,7 +13,6 @@ namespace lanvaNix.Views
     public partial class MenuPage : MasterDetailPage
     {
 
-        private MenuPage rootElement;
         private SfEffectsView ivFoto;
         private SfBusyIndicator busyindicator;
 
@@ -22,14 +21,10 @@ namespace lanvaNix.Views
             base.OnAppearing();
             // Runs on each appearance, so the busy indicator's title, colour and animation are
             // reapplied every time the page shows.
-            this.LoadImageIcon();
+            this.SetupBusyIndicator();
         }
 
-        /// <summary>
-        /// Marked async but awaits nothing, so it completes synchronously before OnAppearing
-        /// returns.
-        /// </summary>
-        private async void LoadImageIcon()
+        private void SetupBusyIndicator()
         {
             this.busyindicator.Title = "Por favor espere un momento...";
             this.busyindicator.TextColor = Color.Red;
@@ -41,7 +36,6 @@ namespace lanvaNix.Views
             var resources = Resources;
             var menuContent = new ContentPage { Resources = resources };
             var menuNavigation = new NavigationPage(menuContent);
-            rootElement = this;
 
             resources.Add("menuColor", new MenuItemToColorConverter());
             resources.Add("badgeColor", new BadgeToColorConverter());
@@ -53,7 +47,7 @@ namespace lanvaNix.Views
             var imageTemplate = new DataTemplate(CreateMenuItemCell);
             resources.Add("imageTemplate", imageTemplate);
 
-            var badgedTemplate = new DataTemplate(LoadDataTemplate);
+            var badgedTemplate = new DataTemplate(CreateBadgedMenuItemCell);
             resources.Add("badgedTemplate", badgedTemplate);
 
             var separatorTemplate = CreateSeparatorTemplate();

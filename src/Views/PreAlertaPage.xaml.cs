@@ -6,13 +6,6 @@ namespace lanvaNix.Views
 {
     public partial class PreAlertaPage : ContentPage
     {
-        private PreAlertaPage rootElement;
-        private Picker pickerTransportista;
-        private Entry entryTracking;
-        private Entry entryProveedor;
-        private Entry entryContenido;
-        private Image imgFactura;
-
         public PreAlertaPage()
         {
             InitializeComponent();
@@ -40,7 +33,6 @@ namespace lanvaNix.Views
                 return layout;
             }
 
-            rootElement = this;
             this.SetBinding(TitleProperty, "Title");
             this.SetBinding(IsBusyProperty, "IsBusy");
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
@@ -158,14 +150,14 @@ namespace lanvaNix.Views
             supplierLayout.InputViewPadding = new Thickness(10, 3);
             Grid.SetRow(supplierLayout, 3);
             Grid.SetColumnSpan(supplierLayout, 3);
-            var entry2 = new Entry
+            var proveedorEntry = new Entry
             {
                 TextColor = (Color)resources["AccentColor"],
                 Visual = VisualMarker.Default,
                 HeightRequest = controlHeight
             };
-            entry2.SetBinding(Entry.TextProperty, "Proveedor");
-            supplierLayout.InputView = entry2;
+            proveedorEntry.SetBinding(Entry.TextProperty, "Proveedor");
+            supplierLayout.InputView = proveedorEntry;
             grid.Children.Add(supplierLayout);
 
             // Contents
@@ -173,14 +165,14 @@ namespace lanvaNix.Views
             contentsLayout.InputViewPadding = new Thickness(10, 3);
             Grid.SetRow(contentsLayout, 4);
             Grid.SetColumnSpan(contentsLayout, 3);
-            var entry3 = new Entry
+            var contenidoEntry = new Entry
             {
                 TextColor = (Color)resources["AccentColor"],
                 Visual = VisualMarker.Default,
                 HeightRequest = controlHeight
             };
-            entry3.SetBinding(Entry.TextProperty, "Contenido");
-            contentsLayout.InputView = entry3;
+            contenidoEntry.SetBinding(Entry.TextProperty, "Contenido");
+            contentsLayout.InputView = contenidoEntry;
             grid.Children.Add(contentsLayout);
 
             // Invoice attachment
@@ -220,7 +212,7 @@ namespace lanvaNix.Views
             label.SetBinding(Label.TextProperty, "FileData.FileName");
             stackLayout.Children.Add(label);
 
-            var label2 = new Label
+            var emptyFileIcon = new Label
             {
                 Style = (Style)resources["IconLabel"],
                 Text = "\uF016",
@@ -229,21 +221,15 @@ namespace lanvaNix.Views
                 VerticalTextAlignment = TextAlignment.Center,
                 HorizontalTextAlignment = TextAlignment.Center
             };
-            label2.SetBinding(VisualElement.IsVisibleProperty, "IsNew");
-            Grid.SetRow(label2, 6);
-            Grid.SetColumnSpan(label2, 3);
-            stackLayout.Children.Add(label2);
+            emptyFileIcon.SetBinding(VisualElement.IsVisibleProperty, "IsNew");
+            Grid.SetRow(emptyFileIcon, 6);
+            Grid.SetColumnSpan(emptyFileIcon, 3);
+            stackLayout.Children.Add(emptyFileIcon);
 
             frame.Content = stackLayout;
             grid.Children.Add(frame);
             outerFrame.Content = grid;
             Content = outerFrame;
-
-            pickerTransportista = picker;
-            entryTracking = entry;
-            entryProveedor = entry2;
-            entryContenido = entry3;
-            imgFactura = image;
         }
     }
 }

@@ -96,9 +96,9 @@ namespace lanvaNix.Views
 
                 var facturaTap = new TapGestureRecognizer();
                 // Inside the cell, BindingContext is the shipment item, so the command is taken
-                // from the BindingContext of rootElement. This lets one command on that context
+                // from the BindingContext of the page. This lets one command on that context
                 // serve every row.
-                facturaTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ShowFacturaCommand", source: rootElement));
+                facturaTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ShowFacturaCommand", source: this));
                 // "." passes the whole shipment item of this row as the command parameter, not a
                 // single field of it.
                 facturaTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");

@@ -10,7 +10,6 @@ namespace lanvaNix.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RastreoPage : ContentPage
     {
-        private RastreoPage rootElement;
         private Image courierTrackingLogo;
         private Label lblPrealerta;
 
@@ -22,7 +21,6 @@ namespace lanvaNix.Views
 
         private void InitializeComponent()
         {
-            rootElement = this;
 
             SetBinding(TitleProperty, new Binding("Title"));
             SetBinding(IsBusyProperty, new Binding("IsBusy"));

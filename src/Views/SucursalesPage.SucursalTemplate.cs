@@ -19,7 +19,7 @@ namespace lanvaNix.Views
 
             // The template is set in code after InitializeComponent, so any ItemTemplate set in
             // XAML is overwritten. listView is only available once InitializeComponent has run.
-            listView.ItemTemplate = LoadDataTemplate();
+            listView.ItemTemplate = LoadSucursalTemplate();
         }
 
         /// <summary>
@@ -28,13 +28,12 @@ namespace lanvaNix.Views
         /// tappable icons. Rows 0 to 4 hold name, address, phone, email and hours, and row 5 holds
         /// the divider.
         /// </summary>
-        DataTemplate LoadDataTemplate()
+        DataTemplate LoadSucursalTemplate()
         {
-            DataTemplate DataTemplate;
             // The factory runs once for every row the list view creates or recycles. Every
             // control, binding and gesture recognizer is built fresh, so no view is shared between
             // rows.
-            DataTemplate = new DataTemplate(() =>
+            return new DataTemplate(() =>
             {
                 //Initialize the controls.
                 Grid grid = new Grid()
@@ -43,17 +42,17 @@ namespace lanvaNix.Views
                     RowSpacing = 5,
                     ColumnSpacing = 2,
                     ColumnDefinitions = {
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("10")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("8*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("20")}
+                    new ColumnDefinition { Width = new GridLength(10)},
+                    new ColumnDefinition { Width = new GridLength(8, GridUnitType.Star)},
+                    new ColumnDefinition { Width = new GridLength(20)}
                 },
                     RowDefinitions = {
-                    new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
-                    new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
-                    new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
-                    new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
-                    new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")},
-                    new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")}
+                    new RowDefinition { Height = GridLength.Auto},
+                    new RowDefinition { Height = GridLength.Auto},
+                    new RowDefinition { Height = GridLength.Auto},
+                    new RowDefinition { Height = GridLength.Auto},
+                    new RowDefinition { Height = GridLength.Auto},
+                    new RowDefinition { Height = GridLength.Auto}
                 }
                 };
                 // Each created row gets its own name scope, so names registered inside one row
@@ -203,7 +202,6 @@ namespace lanvaNix.Views
 
                 return grid;
             });
-            return DataTemplate;
         }
 	}
 }

@@ -60,7 +60,6 @@ namespace lanvaNix.Views
             listView.SetBinding(SelectableItemsView.SelectedItemProperty, new Binding("SelectedSucursal", BindingMode.TwoWay));
             listView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("Sucursales"));
             listView.SetDynamicResource(BackgroundColorProperty, "WindowBackgroundColor");
-            listView.ItemTemplate = LoadDataTemplate();
 
             var listFrame = new Frame
             {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace lanvaNix.Tests;
 
-/// <summary>Jobs 1 to 4: start, login, main page and menu, from the phone host.</summary>
+/// <summary>Start, login, main page and menu, from the phone host.</summary>
 public class AppStartTests
 {
     [Fact]

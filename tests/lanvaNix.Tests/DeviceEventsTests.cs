@@ -6,7 +6,7 @@ using Xunit;
 
 namespace lanvaNix.Tests;
 
-/// <summary>Job 18: background refresh, push, badge, shortcuts and resume, from the phone host.</summary>
+/// <summary>Background refresh, push, badge, shortcuts and resume, from the phone host.</summary>
 public class DeviceEventsTests
 {
     /// <summary>The last sync of the user's data was five minutes ago (a sync waits a minute after the last).</summary>

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace lanvaNix.Tests;
 
-/// <summary>Jobs 11 to 17: the information pages, from the phone host.</summary>
+/// <summary>The information pages, from the phone host.</summary>
 public class InformationPagesTests
 {
     [Fact]

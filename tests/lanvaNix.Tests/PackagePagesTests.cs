@@ -2,7 +2,7 @@ using Xunit;
 
 namespace lanvaNix.Tests;
 
-/// <summary>Jobs 5 to 10: the package pages, from the phone host.</summary>
+/// <summary>The package pages, from the phone host.</summary>
 public class PackagePagesTests
 {
     static readonly string Storage = Environment.GetEnvironmentVariable("LANVANIX_STORAGE") ?? "UseDevelopmentStorage=true";

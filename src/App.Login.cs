@@ -25,9 +25,8 @@ namespace lanvaNix
         private async void NavigateToLogin()
         {
             try {
-                var m_info = this.Container.CurrentScope.Resolve<IAppInfo>();
-                var _courier = this.Container.CurrentScope.Resolve<LanvaNixService>();
-                if (_courier.SysInfo.IsLogged)
+                var courierService = this.Container.CurrentScope.Resolve<LanvaNixService>();
+                if (courierService.SysInfo.IsLogged)
                 {
                     await this.NavigateToLastOrDefaultPage();
                 }

@@ -117,7 +117,7 @@ namespace lanvaNix
             try
             {
                 var pm = Shiny.ShinyHost.Resolve<IPushManager>();
-                var status = await pm.RequestAccess();
+                await pm.RequestAccess();
 
                 SetupPushTags(Settings.IsLogged);
             }

@@ -22,10 +22,10 @@ namespace lanvaNix.Helpers
             {
                 // The unboxing cast accepts only a boxed int; null, long or string values throw
                 // and are caught below.
-                int code = (int)value;
+                int count = (int)value;
                 // A zero count shows a neutral grey badge; any other value, negative included,
                 // gets the highlight colour.
-                if (code == 0)
+                if (count == 0)
                 {
                     return Color.LightGray;
                 }

@@ -22,9 +22,7 @@ namespace lanvaNix.Helpers
             }
 
             // Source must be a full embedded resource name from this assembly.
-            var result = ImageSource.FromResource(Source, typeof(ImageResourceExtension).GetTypeInfo().Assembly);
-
-            return result;
+            return ImageSource.FromResource(Source, typeof(ImageResourceExtension).GetTypeInfo().Assembly);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace lanvaNix.Helpers
         {
             // When no value is stored, the default is 0 (Default) on versions at or above the
             // HasDefaultThemeOption threshold, otherwise 1 (Light).
-            get => (Theme)Preferences.Get(nameof(ThemeOption), HasDefaultThemeOption ? 0 : 1);
+            get => (Theme)Preferences.Get(nameof(ThemeOption), (int)(HasDefaultThemeOption ? Theme.Default : Theme.Light));
             set => Preferences.Set(nameof(ThemeOption), (int)value);
         }
 

@@ -98,14 +98,14 @@ namespace lanvaNix.Models
             get
             {
                 if (!HasProgressInfo)
-                    return EstaDisponible ? "\uf00c" : "\uf017";
+                    return EstaDisponible ? Helpers.Icon.FACheck : Helpers.Icon.FAClockO;
                 else if (Progreso == 4)
                 {
-                    return "\uf015";
+                    return Helpers.Icon.FAHome;
                 }
                 else if (Progreso == 3)
                 {
-                    return "\uF00C";
+                    return Helpers.Icon.FACheck;
                 }
                 else if (Progreso == 2)
                 {
@@ -174,8 +174,7 @@ namespace lanvaNix.Models
                 // If parsing fails, neto stays 0, so a null-free but unparsable TotalNeto reads as
                 // zero rather than failing.
                 double.TryParse(valorstr, out neto);
-                neto = neto / 100;
-                return neto;
+                return neto / 100;
             }
         }
 

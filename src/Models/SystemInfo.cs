@@ -36,8 +36,7 @@ namespace lanvaNix.Models
         {
             get
             {
-                var isEmpty = string.IsNullOrEmpty(LastCourierSync);
-                if ( isEmpty )
+                if ( string.IsNullOrEmpty(LastCourierSync) )
                     return "Nunca!";
 
                 var value = 0L;
@@ -50,9 +49,7 @@ namespace lanvaNix.Models
                 // The stored string is read as DateTime ticks and formatted with "f", the current
                 // culture's full date and short time pattern. Negative or out-of-range ticks throw
                 // here.
-                var time = (new DateTime(value));
-
-                return time.ToString("f");
+                return new DateTime(value).ToString("f");
             }
         }
 
@@ -92,8 +89,7 @@ namespace lanvaNix.Models
                 int.TryParse(Disponibles, out disponibles);
                 int.TryParse(Retenidos, out retenidos);
 
-                var hasPackages = (recepciones + disponibles + retenidos) > 0;
-                return hasPackages;
+                return (recepciones + disponibles + retenidos) > 0;
             }
         }
 
@@ -152,8 +148,7 @@ namespace lanvaNix.Models
                 var points = 0.0;
                 double.TryParse(Points, out points);
 
-                var hasPoints = points > 0;
-                return hasPoints;
+                return points > 0;
             }
         }
 

@@ -80,40 +80,35 @@ namespace lanvaNix.Services
         {
             var reqUrl = $"https://api-beta.example/api/empresa/{EmpresaId}?code=<empresa-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<EmpresaDTO>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<EmpresaDTO>(json);
         }
 
         public async Task<System.Collections.Generic.IEnumerable<SucursalDTO>> GetSucursalesAsync()
         {
             var reqUrl = $"https://api-beta.example/api/sucursales/{EmpresaId}?code=<sucursales-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<SucursalDTO>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<SucursalDTO>>(json);
         }
 
         public async Task<System.Collections.Generic.IEnumerable<BannerDTO>> GetBannersAsync()
         {
             var reqUrl = $"https://api-beta.example/api/banners/{EmpresaId}?code=<banners-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<BannerDTO>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<BannerDTO>>(json);
         }
 
         public async Task<System.Collections.Generic.IEnumerable<NoticiaDTO>> GetNoticiasAsync()
         {
             var reqUrl = $"https://api-beta.example/api/noticias/{EmpresaId}?code=<noticias-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<NoticiaDTO>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<NoticiaDTO>>(json);
         }
 
         public async Task<System.Collections.Generic.IEnumerable<PreguntaDTO>> GetPreguntasAsync()
         {
             var reqUrl = $"https://api-beta.example/api/preguntas/{EmpresaId}?code=<preguntas-function-key>";
             var json = await httpClient.GetStringAsync(reqUrl);
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<PreguntaDTO>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<PreguntaDTO>>(json);
         }
 
         /// <summary>
@@ -134,8 +129,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<LoginResult>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<LoginResult>(json);
         }
 
         /// <summary>
@@ -159,8 +153,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
         }
 
         /// <summary>
@@ -191,8 +184,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TarifaDTO>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TarifaDTO>>(json);
 
         }
 
@@ -219,8 +211,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
         }
 
         /// <summary>
@@ -244,8 +235,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<PreAlertaDto>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<PreAlertaDto>>(json);
         }
 
         public async Task SendPreAlerta(PreAlertaModel preAlertaModel)
@@ -326,8 +316,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<EstadoDto>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<EstadoDto>>(json);
         }
 
         public async Task<IEnumerable<DireccionRegistradaDto>> GetDireccionesRegistradasAsync(string sessionId)
@@ -347,9 +336,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<DireccionRegistradaDto>>(json);
-
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<DireccionRegistradaDto>>(json);
         }
 
         public async Task<IEnumerable<TarjetaRegistradaDto>> GetTarjetasRegistradasAsync(string sessionId)
@@ -369,8 +356,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TarjetaRegistradaDto>>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TarjetaRegistradaDto>>(json);
         }
 
         /// <summary>
@@ -394,8 +380,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<UrlResultDto>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<UrlResultDto>(json);
         }
 
         public async Task<UrlResultDto> GetUrlPagoEnLineaAsync(PagoEnLineaModel pagoEnLineaModel)
@@ -409,8 +394,7 @@ namespace lanvaNix.Services
                 throw new HttpRequestException(response.ReasonPhrase);
 
             var json = await response.Content.ReadAsStringAsync();
-            var res = Newtonsoft.Json.JsonConvert.DeserializeObject<UrlResultDto>(json);
-            return res;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<UrlResultDto>(json);
         }
 
         public async Task SolicitarDomicilio(SolicitarDomicilioModel solicitarDomicilioModel)
@@ -443,14 +427,11 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task<String> GetFacturaPdfASync(Empresa empresa, string sessionId, string numeroFactura)
         {
-            var baseUrl = empresa.WebServiceURL;
 
-            var url = $"{baseUrl}/FacturaPDF?TokenID={empresa.TokenID}&idsesion={sessionId}&NUmero={numeroFactura}";
+            var url = $"{empresa.WebServiceURL}/FacturaPDF?TokenID={empresa.TokenID}&idsesion={sessionId}&NUmero={numeroFactura}";
 
             // The PDF is returned as whatever text the service sends; no decoding happens here.
-            var result = await httpClient.GetStringAsync(url);
-
-            return result;
+            return await httpClient.GetStringAsync(url);
 
         }
 

@@ -88,7 +88,6 @@ namespace lanvaNix.Services
         }
 
         bool isWorking = false;
-        DateTime lastRunTime = DateTime.MinValue;
 
 
         public SystemInfo SysInfo => sysInfo;
@@ -178,7 +177,7 @@ namespace lanvaNix.Services
 
             Settings.LastCourierSync = DateTimeOffset.MinValue.Ticks;
 
-            ShinyHost.Resolve<IJobManager>().Run("BackgroundRefreshJob");
+            ShinyHost.Resolve<IJobManager>().Run(nameof(BackgroundRefreshJob));
         }
 
         public async Task SyncDataAsync(bool forceRefresh = false)
@@ -262,10 +261,10 @@ namespace lanvaNix.Services
                                 }
                             }
 
-                            var cusrsal = db.All<Sucursal>().FirstOrDefault(x => x.Codigo == SysInfo.UserLocalidad);
-                            if (cusrsal != null)
+                            var userSucursal = db.All<Sucursal>().FirstOrDefault(x => x.Codigo == SysInfo.UserLocalidad);
+                            if (userSucursal != null)
                             {
-                                cusrsal.Orden = (db.All<Sucursal>().OrderBy(x => x.Orden).FirstOrDefault()?.Orden ?? 0) - 1;
+                                userSucursal.Orden = (db.All<Sucursal>().OrderBy(x => x.Orden).FirstOrDefault()?.Orden ?? 0) - 1;
                             }
 
                             foreach (var dto in recDtos)
@@ -372,8 +371,8 @@ namespace lanvaNix.Services
                             }
 
                             // Precalcular para evitar consultas constantes en bindings.
-                            var cuenta = db.All<Sucursal>().FirstOrDefault(r => r.Codigo == sysInfo.UserLocalidad);
-                            sysInfo.UserSucursal = cuenta?.Nombre ?? sysInfo.UserLocalidad;
+                            var sucursal = db.All<Sucursal>().FirstOrDefault(r => r.Codigo == sysInfo.UserLocalidad);
+                            sysInfo.UserSucursal = sucursal?.Nombre ?? sysInfo.UserLocalidad;
                             sysInfo.LastCourierSync = DateTime.Now.Ticks.ToString();
                             sysInfo.LasCourrierSyncTime = DateTimeOffset.Now;
                             sysInfo.Recepciones = db.All<Recepcion>().Count().ToString();
@@ -403,7 +402,7 @@ namespace lanvaNix.Services
                 MainThread.BeginInvokeOnMainThread(() => db.Write(() => sysInfo.IsFetching = false));
 
                 eventAggregator.GetEvent<DataFetchingChangedEvent>().Publish(false);
-                notificationManager.Badge = Convert.ToInt32(badgeCount);
+                notificationManager.Badge = badgeCount;
 
                 if (GetEmpresa()?.Deleted == true)
                 {

@@ -79,8 +79,7 @@ namespace lanvaNix.Services
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
-            var result = JsonConvert.DeserializeObject<EmpresaDTO>(json);
-            return result;
+            return JsonConvert.DeserializeObject<EmpresaDTO>(json);
         }
 
         public async Task<IEnumerable<SucursalDTO>> GetSucursalesAsync()
@@ -89,8 +88,7 @@ namespace lanvaNix.Services
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<SucursalDTO>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<SucursalDTO>>(json);
         }
 
         public async Task<IEnumerable<BannerDTO>> GetBannersAsync()
@@ -99,8 +97,7 @@ namespace lanvaNix.Services
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<BannerDTO>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<BannerDTO>>(json);
         }
 
         public async Task<IEnumerable<NoticiaDTO>> GetNoticiasAsync()
@@ -109,8 +106,7 @@ namespace lanvaNix.Services
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<NoticiaDTO>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<NoticiaDTO>>(json);
         }
 
         public async Task<IEnumerable<PreguntaDTO>> GetPreguntasAsync()
@@ -119,8 +115,7 @@ namespace lanvaNix.Services
 
             string json = await httpClient.GetStringAsync(reqUrl);
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<PreguntaDTO>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<PreguntaDTO>>(json);
         }
 
         /// <summary>
@@ -151,8 +146,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<LoginResult>(json);
-            return result;
+            return JsonConvert.DeserializeObject<LoginResult>(json);
         }
 
         /// <summary>
@@ -178,8 +172,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
         }
 
         /// <summary>
@@ -214,8 +207,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<TarifaDTO>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<TarifaDTO>>(json);
         }
 
         /// <summary>
@@ -243,8 +235,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<RecepcionDto>>(json);
         }
 
         public async Task<IEnumerable<PreAlertaDto>> GetPrealertasAsync(string sessionId)
@@ -266,8 +257,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<PreAlertaDto>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<PreAlertaDto>>(json);
         }
 
         /// <summary>
@@ -358,8 +348,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<EstadoDto>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<EstadoDto>>(json);
         }
 
         public async Task<IEnumerable<DireccionRegistradaDto>> GetDireccionesRegistradasAsync(string sessionId)
@@ -381,8 +370,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<DireccionRegistradaDto>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<DireccionRegistradaDto>>(json);
         }
 
         public async Task<IEnumerable<TarjetaRegistradaDto>> GetTarjetasRegistradasAsync(string sessionId)
@@ -404,8 +392,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<IEnumerable<TarjetaRegistradaDto>>(json);
-            return result;
+            return JsonConvert.DeserializeObject<IEnumerable<TarjetaRegistradaDto>>(json);
         }
 
         public async Task<UrlResultDto> GetUrlAgregarTarjetaAsync(string sessionId)
@@ -427,8 +414,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<UrlResultDto>(json);
-            return result;
+            return JsonConvert.DeserializeObject<UrlResultDto>(json);
         }
 
         /// <summary>
@@ -447,8 +433,7 @@ namespace lanvaNix.Services
 
             var json = await response.Content.ReadAsStringAsync();
 
-            var result = JsonConvert.DeserializeObject<UrlResultDto>(json);
-            return result;
+            return JsonConvert.DeserializeObject<UrlResultDto>(json);
         }
 
         public async Task SolicitarDomicilio(SolicitarDomicilioModel solicitarDomicilioModel)
@@ -481,14 +466,11 @@ namespace lanvaNix.Services
         /// </summary>
         public async Task<string> GetFacturaPdfASync(Empresa empresa, string sessionId, string numeroFactura)
         {
-            var baseUrl = empresa.WebServiceURL;
             // The values are interpolated without URL encoding, so reserved characters in them
             // change the query.
-            var url = $"{baseUrl}/FacturaPDF?TokenID={empresa.TokenID}&idsesion={sessionId}&NUmero={numeroFactura}";
+            var url = $"{empresa.WebServiceURL}/FacturaPDF?TokenID={empresa.TokenID}&idsesion={sessionId}&NUmero={numeroFactura}";
 
-            var result = await httpClient.GetStringAsync(url);
-
-            return result;
+            return await httpClient.GetStringAsync(url);
         }
     }
 }

@@ -90,8 +90,7 @@ namespace lanvaNix.ViewModels
         {
             NavigationParameters p = new NavigationParameters();
             p.Add("RECEPCION_PARAM", recepcion);
-            var np = p;
-            await this.navigationService.NavigateAsync(nameof(PaquetesPage), np);
+            await this.navigationService.NavigateAsync(nameof(PaquetesPage), p);
         }
 
         public void Destroy()

@@ -95,8 +95,7 @@ namespace lanvaNix.ViewModels
                 }
                 else
                 {
-                    var userDlg = UserDialogs.Instance;
-                    var dlgResult = await userDlg.PromptAsync("Correo electrónico", "Recordar Contraseña", "Recordar", "Cancelar", "juanperez@ejemplo.com", InputType.Email);
+                    var dlgResult = await UserDialogs.Instance.PromptAsync("Correo electrónico", "Recordar Contraseña", "Recordar", "Cancelar", "juanperez@ejemplo.com", InputType.Email);
                     if (!dlgResult.Ok)
                         return;
 

@@ -155,8 +155,6 @@ namespace lanvaNix.ViewModels
             if (!SysInfo.IsLogged) {
                 DoLogInOut();
             } else {
-                var option = string.Empty;
-
                 var options = new List<string> {
                             StringResources.ShowCarnet,
                             StringResources.CloseSession,
@@ -170,7 +168,7 @@ namespace lanvaNix.ViewModels
 
                 // Cancel, or dismissing the sheet, returns a value that matches none of the
                 // branches below, so nothing happens.
-                option = await pageDialogService.DisplayActionSheetAsync(StringResources.Seleccione, StringResources.Cancelar, null, options.ToArray());
+                var option = await pageDialogService.DisplayActionSheetAsync(StringResources.Seleccione, StringResources.Cancelar, null, options.ToArray());
                 if (option == StringResources.CloseSession) {
                     DoLogInOut();
                 } else if (option == StringResources.ShowCarnet) {

@@ -25,14 +25,14 @@ namespace lanvaNix.ViewModels
         private string ProfileUrl = "";
         public PerfilPageViewModel(LanvaNixService courierService, INavigationService navigationService,
             IEventAggregator eventAggegator, IPageDialogService pageDialogService,
-            ITranslate d, IAppInfo appInfo) : base(courierService, navigationService, eventAggegator, pageDialogService)
+            ITranslate translate, IAppInfo appInfo) : base(courierService, navigationService, eventAggegator, pageDialogService)
         {
             Title = "Perfil";
             ClearProfilePictureCommand = new DelegateCommand(DoClearProfilePicture);
             SetProfilePictureCommand = new DelegateCommand(DoSetProfilePicture);
             HasPhoto = !string.IsNullOrEmpty(SysInfo.UserPhotoUrl);
             LogoImage = ImageSource.FromResource(appInfo.LogoResourceName);
-            @_ = d;
+            @_ = translate;
             ShowSucursal = !string.IsNullOrEmpty(SysInfo.UserSucursal);
         }
 
@@ -108,11 +108,6 @@ namespace lanvaNix.ViewModels
                 }
 
                 if (mediaFile == null) return;
-                ImageSource ImageSource = ImageSource.FromStream(() =>
-                {
-                    return mediaFile.GetStream();
-                });
-
                 byte[] imageData;
                 using (mediaFile)
                 using (MemoryStream ms = new MemoryStream())
@@ -122,8 +117,7 @@ namespace lanvaNix.ViewModels
                     imageData = ms.ToArray();
                 }
 
-                var url = await UploadImage(imageData);
-                ProfileUrl = url;
+                ProfileUrl = await UploadImage(imageData);
 
                 if (ProfileUrl != null)
                 {
@@ -145,7 +139,7 @@ namespace lanvaNix.ViewModels
             BlobContainerClient container = new BlobContainerClient(connectionString, "lanvanix");
             string fileName = Guid.NewGuid().ToString("D") + ".jpg";
             MemoryStream stream = new MemoryStream(binData);
-            var response = await container.UploadBlobAsync(fileName, stream);
+            await container.UploadBlobAsync(fileName, stream);
 
             return container.GetBlobClient(fileName).Uri.ToString();
         }

@@ -125,7 +125,7 @@ namespace lanvaNix.ViewModels
             BlobContainerClient container = new BlobContainerClient(connectionString, "lanvanix");
             string fileName = Guid.NewGuid().ToString("D") + (UsingFile ? Path.GetExtension(FileData.FileName) : ".jpg");
             MemoryStream stream = new MemoryStream(binData);
-            var response = await container.UploadBlobAsync(fileName, stream);
+            await container.UploadBlobAsync(fileName, stream);
 
             return container.GetBlobClient(fileName).Uri.ToString();
         }
@@ -248,13 +248,13 @@ namespace lanvaNix.ViewModels
             base.Initialize(parameters);
             if (parameters.ContainsKey("RECEPCION_PARAM"))
             {
-                var r = parameters["RECEPCION_PARAM"] as Recepcion;
+                var recepcion = parameters["RECEPCION_PARAM"] as Recepcion;
                 isPostAlerta = true;
-                RecepcionId = r.RecepcionID;
+                RecepcionId = recepcion.RecepcionID;
                 Fecha = DateTime.Now.Date;
-                Tracking = r.EnviadoPor;
-                Proveedor = r.Suplidor;
-                Contenido = r.Contenido;
+                Tracking = recepcion.EnviadoPor;
+                Proveedor = recepcion.Suplidor;
+                Contenido = recepcion.Contenido;
                 RaisePropertyChanged("Fecha");
                 RaisePropertyChanged("Tracking");
                 RaisePropertyChanged("Proveedor");

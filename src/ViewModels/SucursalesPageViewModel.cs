@@ -84,10 +84,10 @@ namespace lanvaNix.ViewModels
             {
                 try
                 {
-                    var e = new EmailMessage();
+                    var message = new EmailMessage();
                     // The recipient list holds just this branch's address.
-                    e.To = new[] { suc.Email }.ToList();
-                    await Email.ComposeAsync(e);
+                    message.To = new[] { suc.Email }.ToList();
+                    await Email.ComposeAsync(message);
                 }
                 catch (Exception ex)
                 {

@@ -21,7 +21,6 @@ namespace lanvaNix.Views
 
         private void InitializeComponent()
         {
-
             SetBinding(TitleProperty, new Binding("Title"));
             SetBinding(IsBusyProperty, new Binding("IsBusy"));
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
